@@ -81,7 +81,7 @@ public class BuddyConnect : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		shuffleAry = new int[randTilesOrder.Length];
-		shuffleAry.GenerateRandArray(shuffleAry.Length);
+		CommonManager.GenerateRandArray1(shuffleAry, shuffleAry.Length);
 		bound = GameObject.Find("WorldBorder").GetComponent<Bounds>();
 		Invoke("LevelSteup",0.3f);
 		Tiles = new GameObject[5,5];

@@ -9,7 +9,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using DG.Tweening;
 
 public class Fever : MonoBehaviour
 {

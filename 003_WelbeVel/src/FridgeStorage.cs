@@ -6,7 +6,6 @@
  * started. The isEating flag blocks every drag handler until EatFinished clears it, and counts are
  * held as strings in stockCount and parsed back when tiles are built.
  */
-using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

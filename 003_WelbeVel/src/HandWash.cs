@@ -3,7 +3,6 @@
  * caches the SettingsManager.
  */
 using UnityEngine;
-using DG.Tweening;
 
 public class HandWash : MonoBehaviour
 {

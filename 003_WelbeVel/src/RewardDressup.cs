@@ -30,7 +30,7 @@ public class RewardDressup : MonoBehaviour {
 		BtnOffset.y = -0.4f;
 		settingsMngr = GameObject.Find ("SettingPanel").GetComponent<SettingsManager> ();
 
-		if (rewardOnStart && (PlayerPrefs.GetInt ("UNLOCK_ALL",0)==0)) {
+		if (rewardOnStart && (PlayerPrefs.GetInt ("GAME_UNLOCK",0)==0)) {
 			RewardSetup ();
 		} 
 	}

@@ -188,6 +188,7 @@ public class RiverJump : MonoBehaviour
 
     void TapCheck() {
         if (!isGameover && !isTimeout && Input.GetMouseButtonUp(0)) {
+            tapActionMethod();
         }
     }
     
