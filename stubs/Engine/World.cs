@@ -105,7 +105,7 @@ namespace UnityEngine
         {
             for (; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if ((f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly && (all || f.IsPublic || f.IsDefined(typeof(SerializeField))))
+                    if (!f.IsNotSerialized && !f.IsInitOnly && (all || f.IsPublic || f.IsDefined(typeof(SerializeField))))
                         yield return f;
         }
 
