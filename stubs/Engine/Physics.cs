@@ -20,8 +20,13 @@ namespace UnityEngine
         public RigidbodyType2D bodyType = RigidbodyType2D.Dynamic;
         public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
 
-        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) =>
-            velocity += force / mass * (mode == ForceMode2D.Impulse ? 1 : Time.deltaTime);
+        internal Vector2 force;
+
+        // An impulse changes the velocity at once; a force is applied at the next physics step.
+        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
+        {
+            if (mode == ForceMode2D.Impulse) velocity += force / mass; else this.force += force;
+        }
     }
 
     public abstract class Collider2D : Behaviour
@@ -116,10 +121,10 @@ namespace UnityEngine
         static List<Collider2D> Colliders() => World.objects.Where(g => g.activeInHierarchy)
             .SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled).ToList();
 
-        // The collider under the point; where several are, the nearest the camera (lowest z), then the newest.
+        // The collider under the point; where several are, the newest (2D physics has no depth).
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
         {
-            var hit = Colliders().Where(c => c.Contains(origin)).Reverse().OrderBy(c => c.transform.position.z).FirstOrDefault();
+            var hit = Colliders().LastOrDefault(c => c.Contains(origin));
             return new RaycastHit2D { collider = hit, point = origin };
         }
 
@@ -128,7 +133,8 @@ namespace UnityEngine
             foreach (var rb in World.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody2D>()).ToList())
             {
                 if (!rb.simulated || rb.bodyType == RigidbodyType2D.Static) continue;
-                if (rb.bodyType == RigidbodyType2D.Dynamic) rb.velocity += gravity * rb.gravityScale * dt;
+                if (rb.bodyType == RigidbodyType2D.Dynamic) rb.velocity += gravity * rb.gravityScale * dt + rb.force / rb.mass * dt;
+                rb.force = Vector2.zero;
                 rb.transform.position += (Vector3)(rb.velocity * dt);
             }
 

@@ -116,7 +116,7 @@ namespace UnityEngine
             {
                 if (f.GetValue(c) != null) continue;
                 Type t = f.FieldType;
-                if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
+                if (t.IsArray && t.GetArrayRank() == 1) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
                 else if (t == typeof(string)) f.SetValue(c, "");
                 else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) || typeof(UnityEventBase).IsAssignableFrom(t) && !t.IsAbstract)
                     f.SetValue(c, Activator.CreateInstance(t));
