@@ -474,6 +474,9 @@ public class MiniGame2Tests : GameTest
         t.SwipeDown();
         Assert.All(LogColliders(), Assert.True);
         Assert.False(t.sliding.activeSelf);
+        t.grounded();
+        t.SwipeUp();
+        Assert.True(t.jumping.activeSelf && !t.running.activeSelf);
     }
 
     [Fact]

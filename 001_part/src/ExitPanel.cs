@@ -8,7 +8,6 @@ using System;
 [System.Serializable]
 public partial class ExitPanel : MonoBehaviour {
 		public GameObject Panel;
-
 		public void ExitApp() {
 			// Unity ignores this call inside the Editor.
 			Application.Quit();

@@ -39,10 +39,11 @@ public class TreeRunner : MonoBehaviour
     public AudioSource jumpSnd, swipeSnd;
     private float curScore;
     /// <summary>
-    /// This only swaps the pose objects. It does not change IsGrounded.
+    /// On landing: the running pose is back and the cat may jump or slide again.
     /// </summary>
     public void grounded()
     {
+        IsGrounded = true;
         jumping.SetActive(false);
         running.SetActive(true);
         sliding.SetActive(false);
@@ -192,8 +193,7 @@ public class TreeRunner : MonoBehaviour
 
     public void SwipeUp()
     {
-        // A jump is allowed only while IsGrounded is true. Since it is cleared here, something
-        // else must set it again before the next jump.
+        // A jump is allowed only while IsGrounded is true; it is cleared here until grounded().
         if (IsGrounded)
         {
             IsGrounded = false;

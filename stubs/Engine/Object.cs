@@ -27,9 +27,9 @@ namespace UnityEngine
         public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
         public override string ToString() => name + " (" + GetType().Name + ")";
 
-        public static T Instantiate<T>(T original) where T : Object => (T)World.Clone(original, null, false, default, default);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)World.Clone(original, parent, false, default, default);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)World.Clone(original, null, true, position, rotation);
+        // Copies at the original's place, or at the given one.
+        public static T Instantiate<T>(T original) where T : Object => (T)World.Clone(original, false, default, default);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)World.Clone(original, true, position, rotation);
 
         // Takes effect at the end of the frame, or t seconds later.
         public static void Destroy(Object obj, float t = 0) { if (obj is not null) World.QueueDestroy(obj, t); }
@@ -147,7 +147,6 @@ namespace UnityEngine
             World.Advance(c);
             return c;
         }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) World.Stop(routine); }
         public void StopAllCoroutines() { foreach (var c in World.coroutines.Where(c => c.owner == this).ToList()) World.Stop(c); }
     }
 

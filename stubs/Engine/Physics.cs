@@ -15,17 +15,16 @@ namespace UnityEngine
         public Vector2 velocity;
         public float angularVelocity;
         public float gravityScale = 1;
-        public float mass = 1;
         public bool simulated = true;
         public RigidbodyType2D bodyType = RigidbodyType2D.Dynamic;
         public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
 
         internal Vector2 force;
 
-        // An impulse changes the velocity at once; a force is applied at the next physics step.
+        // Of unit mass: an impulse changes the velocity at once; a force is applied at the next physics step.
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
-            if (mode == ForceMode2D.Impulse) velocity += force / mass; else this.force += force;
+            if (mode == ForceMode2D.Impulse) velocity += force; else this.force += force;
         }
     }
 
@@ -100,17 +99,12 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
-        public Transform transform => collider != null ? collider.transform : null;
-        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
     public static class Physics2D
@@ -125,7 +119,7 @@ namespace UnityEngine
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
         {
             var hit = Colliders().LastOrDefault(c => c.Contains(origin));
-            return new RaycastHit2D { collider = hit, point = origin };
+            return new RaycastHit2D { collider = hit };
         }
 
         internal static void Step(float dt)
@@ -133,7 +127,7 @@ namespace UnityEngine
             foreach (var rb in World.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody2D>()).ToList())
             {
                 if (!rb.simulated || rb.bodyType == RigidbodyType2D.Static) continue;
-                if (rb.bodyType == RigidbodyType2D.Dynamic) rb.velocity += gravity * rb.gravityScale * dt + rb.force / rb.mass * dt;
+                if (rb.bodyType == RigidbodyType2D.Dynamic) rb.velocity += gravity * rb.gravityScale * dt + rb.force * dt;
                 rb.force = Vector2.zero;
                 rb.transform.position += (Vector3)(rb.velocity * dt);
             }
@@ -153,8 +147,8 @@ namespace UnityEngine
                     if (a.isTrigger || b.isTrigger) { Send(a, "OnTriggerEnter2D", b); Send(b, "OnTriggerEnter2D", a); }
                     else
                     {
-                        Send(a, "OnCollisionEnter2D", new Collision2D { collider = b, otherCollider = a });
-                        Send(b, "OnCollisionEnter2D", new Collision2D { collider = a, otherCollider = b });
+                        Send(a, "OnCollisionEnter2D", new Collision2D { collider = b });
+                        Send(b, "OnCollisionEnter2D", new Collision2D { collider = a });
                     }
                 }
             touching.Clear();
@@ -173,24 +167,16 @@ namespace UnityEngine
         }
     }
 
-    public enum ForceMode { Force, Impulse, VelocityChange, Acceleration }
+    public enum ForceMode { Force, VelocityChange }
 
     public sealed class Rigidbody : Component
     {
         public Vector3 velocity;
-        public float mass = 1;
         public bool useGravity = true;
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-        {
-            switch (mode)
-            {
-                case ForceMode.Force: velocity += force / mass * Time.deltaTime; break;
-                case ForceMode.Acceleration: velocity += force * Time.deltaTime; break;
-                case ForceMode.Impulse: velocity += force / mass; break;
-                default: velocity += force; break;
-            }
-        }
+        // Of unit mass.
+        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) =>
+            velocity += mode == ForceMode.VelocityChange ? force : force * Time.deltaTime;
     }
 
     public sealed class BoxCollider : Component
@@ -209,8 +195,6 @@ namespace UnityEngine
     {
         internal BoxCollider boxCollider;
         public Transform transform => boxCollider != null ? boxCollider.transform : null;
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public static class Physics
@@ -250,7 +234,7 @@ namespace UnityEngine
                 if (hit && tmin < best)
                 {
                     best = tmin;
-                    hitInfo = new RaycastHit { boxCollider = box, point = ray.origin + ray.direction * tmin, distance = tmin };
+                    hitInfo = new RaycastHit { boxCollider = box };
                 }
             }
             return best < float.MaxValue;

@@ -20,7 +20,7 @@ namespace UnityEngine
         public static int height { get; internal set; } = 720;
     }
 
-    public enum KeyCode { None, W, UpArrow, Escape }
+    public enum KeyCode { W, UpArrow, Escape }
 
     public static class Input
     {
@@ -87,7 +87,7 @@ namespace UnityEngine
         public static void Log(object message) => World.Write(message?.ToString() ?? "Null");
     }
 
-    public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer, OSXPlayer }
+    public enum RuntimePlatform { LinuxPlayer, IPhonePlayer, OSXPlayer }
 
     public static class Application
     {

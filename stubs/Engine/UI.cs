@@ -50,12 +50,9 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        public float minValue, maxValue = 1, value;
-        public float normalizedValue
-        {
-            get => maxValue == minValue ? 0 : (value - minValue) / (maxValue - minValue);
-            set => this.value = minValue + Mathf.Clamp01(value) * (maxValue - minValue);
-        }
+        // From 0 to 1.
+        public float value;
+        public float normalizedValue => value;
     }
 
     public class ScrollRect : MonoBehaviour

@@ -124,7 +124,7 @@ namespace UnityEngine
         }
 
         // ---- copies ----
-        internal static Object Clone(Object original, Transform parent, bool placed, Vector3 position, Quaternion rotation)
+        internal static Object Clone(Object original, bool placed, Vector3 position, Quaternion rotation)
         {
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
             if (src == null) throw new ArgumentException("The Object you want to instantiate is null.");
@@ -138,9 +138,8 @@ namespace UnityEngine
                         foreach (var f in Fields(from.GetType(), IsEngineType(from.GetType())))
                             f.SetValue(pair.Value, Remap(f.GetValue(from), map));
                 copy.name = src.name + "(Clone)";
-                copy.transform.SetParent(parent, false);
-                if (placed) { copy.transform.position = position; copy.transform.rotation = rotation; }
-                else if (parent is null) { copy.transform.position = src.transform.position; copy.transform.rotation = src.transform.rotation; }
+                copy.transform.position = placed ? position : src.transform.position;
+                copy.transform.rotation = placed ? rotation : src.transform.rotation;
                 return map[original];
             }
             finally { EndBuild(); }
