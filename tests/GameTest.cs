@@ -70,6 +70,27 @@ public abstract class GameTest
         return s;
     }
 
+    // A mini-game's top panel (level, score, lives), with the settings (vibration on) and a hidden game-over panel.
+    protected static TopPanelUI MiniTop()
+    {
+        Settings().isVibrate = true;
+        var over = Add<GameOver>();
+        over.Panel = Obj("GameOver"); over.Panel.SetActive(false); over.star_txt = Txt();
+        var t = Add<TopPanelUI>("Top_Panel");
+        t.IsMiniGame = t.isLevel = t.isLife = t.isScore = true;
+        t.life = Obj("Life"); t.level = Obj("Level"); t.score = Obj("Score");
+        t.heart = Imgs(3, "Heart"); t.panels = new[] { Obj(), Obj() };
+        t.score_txt = Txt(); t.level_txt = Txt(); t.star_txt1 = t.star_txt2 = Txt();
+        return t;
+    }
+
+    protected static bool On(GameObject go) => go.activeSelf;
+    protected static GameObject Off(GameObject go) { go.SetActive(false); return go; }
+    // Whether the object takes drags, as EnableDrag sets it.
+    protected static bool Drags(GameObject go) => go.GetComponent<CanvasGroup>().interactable;
+    protected static GameObject[] Kids(GameObject parent) => Enumerable.Range(0, parent.transform.childCount).Select(i => parent.transform.GetChild(i).gameObject).ToArray();
+    protected static void Near(Vector3 expected, Vector3 actual) => Assert.True((expected - actual).magnitude < 1e-3f, $"{expected} != {actual}");
+
     protected static bool Playing(GameObject go, string state) => go.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state);
     protected static bool Played(string clip) => Host.Played.Any(c => c != null && c.name == clip);
 

@@ -34,15 +34,12 @@ public class KitchenTests : GameTest, IDisposable
     }
 
     static void Off(params GameObject[] gs) { foreach (var g in gs) g.SetActive(false); }
-    static bool On(GameObject g) => g.activeSelf;
-    static bool Drag(GameObject g) => g.GetComponent<CanvasGroup>().interactable;
     static bool Anim(GameObject g) => g.GetComponent<Animator>().enabled;
     static void Pt(float x, float y) => Host.PointAt(new Vector3(x, y));
     static void Pt(GameObject g) => Host.PointAt(g.transform.position);
     static void Pos(GameObject g, float x, float y) { Assert.Equal(x, g.transform.position.x, 2); Assert.Equal(y, g.transform.position.y, 2); }
     static void Pos(GameObject g, GameObject at) => Pos(g, at.transform.position.x, at.transform.position.y);
     static UnityEvent Ev(UnityAction a) { var e = new UnityEvent(); e.AddListener(a); return e; }
-    static GameObject[] Kids(Transform t) => Enumerable.Range(0, t.childCount).Select(i => t.GetChild(i).gameObject).ToArray();
 
     static GameObject Coin()
     {
@@ -139,7 +136,7 @@ public class KitchenTests : GameTest, IDisposable
         for (int i = 0; i < 20; i++) f.MeatClick(0);
         Assert.False(On(f.arrows[0])); Assert.Equal(0.5f, f.bar.transform.localScale.x, 2); Assert.Equal(0, next);
         for (int i = 0; i < 20; i++) f.MeatClick(1);
-        Assert.Equal(1, next); Assert.False(On(f.loadbar) || Drag(f.fryObjs[1]));
+        Assert.Equal(1, next); Assert.False(On(f.loadbar) || Drags(f.fryObjs[1]));
         f.StoveControl();
         Assert.False(On(f.fryP)); Assert.True(On(f.dragTool1));
         f.DishCooked(); f.ShowDoneBtn(); f.LevelFinished1();
@@ -237,7 +234,7 @@ public class KitchenTests : GameTest, IDisposable
         p.BeginDragRunObj(bowl); Pt(1, 0); p.DragRunObj(); p.EndDragBowl();
         Assert.False(On(bowl)); Assert.True(On(p.animKnife));
         Host.Run(3.1f);
-        Assert.True(Drag(p.piecesP1)); Assert.False(On(p.animKnifeP));
+        Assert.True(Drags(p.piecesP1)); Assert.False(On(p.animKnifeP));
         foreach (var x in new[] { 3f, 1, 1 })
         {
             var pc = U(5, 0); p.BeginDragRunObj(pc); Pt(x, 0); p.DragRunObj(); p.EndDragPiece();
@@ -262,7 +259,7 @@ public class KitchenTests : GameTest, IDisposable
         foreach (var pt in m.potatos) { m.BeginDragRunObj(pt); Pt(0, 2); m.DragRunObj(); m.EndDragPotato(); }
         Assert.True(On(m.machinepotatos[1]) && On(m.machineHand));
         m.BeginDragRunObj(m.machineHand); Pt(3, -2); m.DragRunObj(); m.EndDragHand();
-        Assert.True(On(m.machineHandEnd) && Drag(m.machine));
+        Assert.True(On(m.machineHandEnd) && Drags(m.machine));
         m.BeginDragObj(m.machine); Pt(0, 3); m.DragObj(); m.EndDragObjMachine();
         Pos(m.machine, 5, 5);
         m.BeginDragObj(m.machine); Pt(0, -1); m.DragObj(); m.EndDragObjMachine();
@@ -360,7 +357,7 @@ public class KitchenTests : GameTest, IDisposable
         s.EnableBook();
         Pos(s.arrow, -3, 0);
         s.ShowPopup();
-        Pos(s.arrow, 3, 0); Assert.False(Drag(s.book));
+        Pos(s.arrow, 3, 0); Assert.False(Drags(s.book));
         Host.Run(1.1f);
         Assert.Equal(1, s.popup.transform.localScale.x, 2);
         s.StartRead();
@@ -375,7 +372,7 @@ public class KitchenTests : GameTest, IDisposable
         Host.Run(0.1f);
         Assert.True(On(s.nextBtn));
         s.gameObject.SendMessage("SetNative");
-        Assert.False(Drag(s.popup) || s.popup.GetComponent<CanvasGroup>().blocksRaycasts);
+        Assert.False(Drags(s.popup) || s.popup.GetComponent<CanvasGroup>().blocksRaycasts);
     }
 
     [Fact]
@@ -434,7 +431,7 @@ public class KitchenTests : GameTest, IDisposable
         Assert.True(On(c.fabricFull) && On(c.next)); Assert.Equal(blue, c.cloth2.GetComponent<Image>().color);
         Assert.Equal(1, commonVar.colorNo); Assert.Equal(blue, commonVar.clothColor);
         c.nextMode();
-        Assert.True(On(c.dragItems) && On(c.Ar[0]) && Drag(c.tape));
+        Assert.True(On(c.dragItems) && On(c.Ar[0]) && Drags(c.tape));
         c.beginDragObj(c.tape); Pt(2, 2); c.onDragObj();
         Pos(c.tape, 2, 2);
         c.endDragObj();
@@ -449,7 +446,7 @@ public class KitchenTests : GameTest, IDisposable
         Line(c.markerD, 50);
         Assert.True(On(c.high2) && On(c.line1));
         Line(c.markerD, 50);
-        Assert.True(On(c.line2) && On(c.Ar[2]) && Drag(c.scissor));
+        Assert.True(On(c.line2) && On(c.Ar[2]) && Drags(c.scissor));
         c.ScissorOpen();
         Assert.True(Anim(c.line1)); Assert.False(On(c.scissor));
         Line(c.scissorD, 50);
@@ -493,7 +490,7 @@ public class KitchenTests : GameTest, IDisposable
         Assert.Same(s.needleSp[1], s.needle.GetSprite()); Assert.True(On(s.needle) && On(s.G2)); Assert.False(On(s.G1));
         Pick(s, "1");
         Assert.Same(s.threadSp[0], s.thread.GetSprite()); Assert.Equal((Color)s.threadColor[0], s.mark6.GetComponent<Image>().color);
-        Assert.True(Drag(s.shirt)); Assert.False(On(s.panel));
+        Assert.True(Drags(s.shirt)); Assert.False(On(s.panel));
         s.BeginDrag(s.shirt); s.EndDrag();
         Assert.True(Anim(s.shirt) && Anim(s.machine) && Played("loop 10"));
         Host.Run(5.1f);
@@ -514,7 +511,7 @@ public class KitchenTests : GameTest, IDisposable
         var s = Stitch();
         Assert.True(On(s.pant)); Assert.Equal(green, s.pant2.GetComponent<Image>().color);
         Pick(s, "1"); Pick(s, "2");
-        Assert.True(Drag(s.pant));
+        Assert.True(Drags(s.pant));
         s.BeginDrag(s.pant); s.EndDrag();
         Host.Run(5.2f);
         Assert.True(On(s.pant));
@@ -538,23 +535,23 @@ public class KitchenTests : GameTest, IDisposable
         Off(m.bill, m.dragBill, m.box, m.boxDragBill, m.nextBtn, m.moreBtn);
         Host.Frame();
         Pos(eye.gameObject, 4, 4); Assert.Same(m.charSprs[1], m.character.GetSprite()); Assert.Matches(@"^(1[5-9]|2[0-4])\.00$", m.barTxt.text);
-        var k = Kids(m.parentObj);
-        Assert.Equal(2, k.Length); Assert.False(Drag(m.parentObj.gameObject));
+        var k = Kids(m.parentObj.gameObject);
+        Assert.Equal(2, k.Length); Assert.False(Drags(m.parentObj.gameObject));
         m.AnimDra();
         Host.Run(0.6f);
-        Pos(m.dra, m.pos2); Assert.True(Drag(m.parentObj.gameObject));
+        Pos(m.dra, m.pos2); Assert.True(Drags(m.parentObj.gameObject));
         var start = k[0].transform.localPosition;
         m.BeginDrag(k[0]); Pt(0, 4); m.OnDrag(); m.HitTest();
         Assert.Equal(start, k[0].transform.localPosition); Assert.True(On(k[0]));
         foreach (var p in k) { m.BeginDrag(p); Pt(5, 0); m.OnDrag(); m.HitTest(); }
-        Pos(k[0], m.moneyies[2]); Assert.False(On(k[0]) || On(k[1])); Assert.True(Drag(m.dra) && Played("reveal"));
+        Pos(k[0], m.moneyies[2]); Assert.False(On(k[0]) || On(k[1])); Assert.True(Drags(m.dra) && Played("reveal"));
         m.AnimDra();
         Host.Run(1.6f);
         Assert.True(On(m.dragBill) && On(m.box)); Assert.False(On(m.bill));
         m.BeginDrag(m.dragBill); Pt(-8, 8); m.OnDrag(); m.HitTest1();
         Pos(m.dragBill, 0, 0);
         m.BeginDrag(m.dragBill); Pt(m.box); m.OnDrag(); m.HitTest1();
-        Assert.True(On(m.boxDragBill) && Drag(m.box)); Assert.False(On(m.dragBill));
+        Assert.True(On(m.boxDragBill) && Drags(m.box)); Assert.False(On(m.dragBill));
         m.BeginDrag(m.box); Pt(m.character); m.OnDrag(); m.HitTest2();
         Host.Run(1.1f);
         Pos(m.character, -8, 0); Assert.True(On(m.nextBtn) && On(m.moreBtn) && Played("finish"));
@@ -571,7 +568,7 @@ public class KitchenTests : GameTest, IDisposable
         int done = 0; m.OnComplete = Ev(() => done++);
         Off(m.nextBtn, m.moreBtn, m.hAd);
         Host.Frame();
-        var k = Kids(m.parentObj);
+        var k = Kids(m.parentObj.gameObject);
         void Put(GameObject p) { m.BeginDrag(p); Pt(m.moneyies[p.GetComponent<ObjManager>().myGroup]); m.OnDrag(); m.HitTest(); }
         var at = k[0].transform.position;
         Put(k[0]);
@@ -579,13 +576,13 @@ public class KitchenTests : GameTest, IDisposable
         m.DraControl();
         Assert.True(Playing(m.dra, "Open")); Assert.False(On(m.arrow));
         Host.Run(1.4f);
-        Assert.False(Drag(m.parentObj.gameObject));
+        Assert.False(Drags(m.parentObj.gameObject));
         Host.Run(0.2f);
-        Assert.True(Drag(m.parentObj.gameObject)); Assert.False(Anim(m.dra));
+        Assert.True(Drags(m.parentObj.gameObject)); Assert.False(Anim(m.dra));
         Put(k[0]);
-        Assert.Same(m.dra.transform, k[0].transform.parent); Pos(k[0], m.moneyies[2]); Assert.False(Drag(m.dra));
+        Assert.Same(m.dra.transform, k[0].transform.parent); Pos(k[0], m.moneyies[2]); Assert.False(Drags(m.dra));
         Put(k[1]);
-        Assert.True(Drag(m.dra) && On(m.arrow));
+        Assert.True(Drags(m.dra) && On(m.arrow));
         m.DraControl();
         Assert.True(Playing(m.dra, "Close"));
         Host.Run(1.6f);

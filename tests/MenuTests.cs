@@ -9,9 +9,7 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-    static GameObject Off(GameObject go) { go.SetActive(false); return go; }
     static GameObject Anim(string name, float x = 0) { var go = Obj(name, x); go.AddComponent<Animator>(); return go; }
-    static void Near(Vector3 a, Vector3 b) => Assert.True(Vector3.Distance(a, b) < 1e-3f, a + " vs " + b);
     static float Bob(float y) => y + .5f * Mathf.Sin(2 * Time.time);
 
     [Fact]

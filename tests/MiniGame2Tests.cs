@@ -18,21 +18,6 @@ public class MiniGame2Tests : GameTest
         currentWebcamDevice = null;
     }
 
-    static void Near(Vector3 expected, Vector3 actual) => Assert.True((expected - actual).magnitude < 1e-3f, $"{expected} != {actual}");
-
-    // The mini-game's top panel (score, stars, lives), its settings and game-over screen.
-    static TopPanelUI Top()
-    {
-        Settings().isVibrate = true;
-        var t = Add<TopPanelUI>("Top_Panel");
-        t.IsMiniGame = true; t.panels = Imgs(2); t.life = Obj(); t.level = Obj(); t.score = Obj();
-        t.score_txt = Txt(); t.star_txt1 = Txt(); t.star_txt2 = Txt();
-        var g = Add<GameOver>();
-        g.Panel = Obj("GameOver"); g.star_txt = Txt();
-        g.Panel.SetActive(false);
-        return t;
-    }
-
     // A 1 by 1 sprite with a box collider, a trigger if asked.
     static GameObject Box(string name, float x, float y, bool trigger = false, string tag = "Untagged")
     {
@@ -99,7 +84,7 @@ public class MiniGame2Tests : GameTest
     [Fact]
     public void J79_JumpCatControl_TiltMovesLandingBouncesStarCollected()
     {
-        var top = Top();
+        var top = MiniTop();
         var cat = Box("Cat", 0, 0.9f); cat.tag = "Player";
         var rb = cat.AddComponent<Rigidbody2D>();
         var jc = cat.AddComponent<JumpCatControl>();
@@ -125,7 +110,7 @@ public class MiniGame2Tests : GameTest
     // The runner's scene: block templates 0-3 (widths 1-4) under the blocks' parent, the cat high above them.
     static LittleRunner Runner()
     {
-        Top();
+        MiniTop();
         var r = Add<LittleRunner>();
         r.myCam = Cam();
         r.Cat = Obj("Cat", 0, 20); r.catRigid = Body(r.Cat);
@@ -250,7 +235,7 @@ public class MiniGame2Tests : GameTest
 
     static RiverJump River()
     {
-        Top(); Cam();
+        MiniTop(); Cam();
         var r = Add<RiverJump>();
         r.player = Drawn("Cat", -4, 0); r.playerRig = Body(r.player);
         r.dummy = Obj("Dummy"); r.woodP = Obj("Woods");
@@ -320,7 +305,7 @@ public class MiniGame2Tests : GameTest
     [Fact]
     public void J83_CollideControl_ActsByIdOnWhatItMeets()
     {
-        var top = Top();
+        var top = MiniTop();
         var marks = Imgs(4, "Mark");
         CollideControl Ctl(int id)
         {
@@ -353,7 +338,7 @@ public class MiniGame2Tests : GameTest
     // The rock game's scene: the rock template "Rock1" (its third child a star) and the first background.
     static RockJump Rock()
     {
-        Top();
+        MiniTop();
         var r = Add<RockJump>();
         r.myCam = Cam();
         r.rockParent = Obj("Rocks");
@@ -416,7 +401,7 @@ public class MiniGame2Tests : GameTest
 
     static TreeRunner Trees()
     {
-        Top();
+        MiniTop();
         var t = Add<TreeRunner>();
         t.CatModel = Obj("Cat"); t.catmodelRigidbody = Body(t.CatModel);
         t.MyCam = Cam(0, 1);

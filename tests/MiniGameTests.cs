@@ -7,20 +7,6 @@ using Xunit;
 
 public class MiniGameTests : GameTest
 {
-    // The mini-games' top panel, with the settings and game-over panel.
-    static TopPanelUI Top()
-    {
-        Settings();
-        var over = Add<GameOver>();
-        over.Panel = Obj("Over"); over.Panel.SetActive(false); over.star_txt = Txt();
-        var t = Add<TopPanelUI>();
-        t.IsMiniGame = t.isLevel = t.isLife = t.isScore = true;
-        t.life = t.level = t.score = Obj("Bar");
-        t.heart = Imgs(3, "Heart"); t.panels = new[] { Obj(), Obj() };
-        t.score_txt = Txt(); t.level_txt = Txt(); t.star_txt1 = t.star_txt2 = Txt();
-        return t;
-    }
-
     static GameObject[] Objs(int n, string name = "Obj", GameObject parent = null, float x = 0, float y = 0) =>
         Enumerable.Range(0, n).Select(i => Obj(name, x, y, parent)).ToArray();
 
@@ -75,7 +61,7 @@ public class MiniGameTests : GameTest
     [Fact]
     public void J65_ArcherManager_DrawnShotNearTheBullsEyeScoresFifty()
     {
-        var t = Top(); var a = Archer();
+        var t = MiniTop(); var a = Archer();
         Host.Frame();
         Shoot(a, 0.1f, () =>
         {
@@ -97,7 +83,7 @@ public class MiniGameTests : GameTest
     public void J65_ArcherManager_Rule_ScoreByDistanceThreeMissesReload()
     {
         int builds = 0; ArcherManager a = null; TopPanelUI t = null;
-        Host.Scene("Archery", () => { builds++; t = Top(); a = Archer(); });
+        Host.Scene("Archery", () => { builds++; t = MiniTop(); a = Archer(); });
         SceneManager.LoadScene("Archery"); Host.Frames(2);
         float[] aim = { 0.25f, 0.35f, 0.5f, 0.55f, 1, 1, 1 };
         int[] score = { 25, 15, 10, 5, 0, 0, 0 };
@@ -162,7 +148,7 @@ public class MiniGameTests : GameTest
     // on a 5x5 board of tiles at (column, -row).
     static BuddyConnect Buddy()
     {
-        Random.InitState(35); Top(); Cam(2, -2);
+        Random.InitState(35); MiniTop(); Cam(2, -2);
         Add<Bounds>("WorldBorder").bounds = Objs(5);
         var c = Add<BuddyConnect>();
         c.ConnectBox = Obj("Box"); c.RunObj = Obj("Run"); c.nextBtn = Obj("Next");
@@ -246,7 +232,7 @@ public class MiniGameTests : GameTest
     [Fact]
     public void J69_brickDummy_BalloonsBoardBounceScoreAndLives()
     {
-        Random.InitState(3); var t = Top(); Cam();
+        Random.InitState(3); var t = MiniTop(); Cam();
         var b = Add<brickDummy>();
         b.Ball = Obj("Ball");
         var cat = Obj("Cat", 0, -2, b.Ball); var body = cat.AddComponent<Rigidbody2D>(); body.gravityScale = 0;
@@ -300,7 +286,7 @@ public class MiniGameTests : GameTest
     [Fact]
     public void J70_cliffDash_CarsSpawnInLanesPastTheRightEdge()
     {
-        Random.InitState(1); var t = Top(); Cam();
+        Random.InitState(1); var t = MiniTop(); Cam();
         var d = Add<cliffDash>();
         d.Border = Objs(5); d.playerCar = Car("Player");
         d.CarupPos = Obj("Up", 0, 1); d.CarDownPos = Obj("Down", 0, -2);
@@ -352,7 +338,7 @@ public class MiniGameTests : GameTest
 
     static GalaxyShooter Galaxy()
     {
-        Random.InitState(5); Top();
+        Random.InitState(5); MiniTop();
         var g = Add<GalaxyShooter>("GalaxyManager");
         g.myCam = Cam(); g.galaxy = Obj("Galaxy"); g.playerShip = Obj("Ship"); g.healthBar = Obj("Health");
         g.starBG = Obj("StarBG");
@@ -466,7 +452,7 @@ public class MiniGameTests : GameTest
     [Fact]
     public void J75_JetCat_LaidOutThenATapFliesTheCatRight()
     {
-        Random.InitState(2); var t = Top();
+        Random.InitState(2); var t = MiniTop();
         var j = Add<JetCat>(); j.myCam = Cam();
         j.BGprefab = j.LastBG = Obj("BG"); j.BGparent = Obj("BGs");
         j.floorPrefab = j.lastfloorBG = Obj("Floor", 0, -4); j.floorParent = Obj("Floors");
@@ -503,7 +489,7 @@ public class MiniGameTests : GameTest
 
     static JumpManager Jump()
     {
-        Random.InitState(4); Top();
+        Random.InitState(4); MiniTop();
         var m = Add<JumpManager>();
         m.myCamera = Cam().gameObject;
         m.player = Drawn("Player", 0, -3); m.player.tag = "Player";

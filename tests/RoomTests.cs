@@ -12,13 +12,9 @@ public class RoomTests : GameTest
 
     static void At(GameObject g, float x, float y) { Assert.Equal(x, g.transform.position.x, 2); Assert.Equal(y, g.transform.position.y, 2); }
     static float X(GameObject g) => g.transform.localScale.x;
-    static bool On(GameObject g) => g.activeSelf;
-    static GameObject Off(GameObject g) { g.SetActive(false); return g; }
     static bool Shown(GameObject g) => g.GetComponent<Image>().enabled;
-    static bool Drags(GameObject g) => g.GetComponent<CanvasGroup>().interactable;
     static GameObject An(string n) { var g = Obj(n); g.AddComponent<Animator>(); return g; }
     static GameObject Cg(string n, float x = 0) { var g = Img(n, x); g.AddComponent<CanvasGroup>(); return g; }
-    static GameObject[] Kids(GameObject p) => Enumerable.Range(0, p.transform.childCount).Select(i => p.transform.GetChild(i).gameObject).ToArray();
     static CatBehaviour Bather() { var c = Add<CatBehaviour>(); c.enabled = false; return c; }
 
     // Moves the pointer to each (x, y) in turn and calls the drag trigger's move handler.

@@ -42,8 +42,6 @@ public class TopPanelTests : GameTest
         return go;
     }
 
-    static bool Drags(GameObject go) => go.GetComponent<CanvasGroup>().blocksRaycasts;
-
     static PurchaseCoins Store()
     {
         typeof(Purchaser).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
