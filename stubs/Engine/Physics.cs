@@ -38,7 +38,7 @@ namespace UnityEngine
         }
         internal Vector2 Center => (Vector2)transform.position + new Vector2(offset.x * transform.lossyScale.x, offset.y * transform.lossyScale.y);
         // Half extents of the world box; circles override Overlaps.
-        internal virtual Vector2 Half(Vector2 size) => new Vector2(Math.Abs(size.x * transform.lossyScale.x) / 2, Math.Abs(size.y * transform.lossyScale.y) / 2);
+        internal Vector2 Half(Vector2 size) => new Vector2(Math.Abs(size.x * transform.lossyScale.x) / 2, Math.Abs(size.y * transform.lossyScale.y) / 2);
         internal abstract Vector2 HalfSize { get; }
         internal virtual float Radius => -1;
         internal Vector2 DefaultSize
@@ -112,8 +112,7 @@ namespace UnityEngine
         public static Vector2 gravity = new Vector2(0, -9.81f);
         internal static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
-        static List<Collider2D> Colliders() => World.objects.Where(g => g.activeInHierarchy)
-            .SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled).ToList();
+        static List<Collider2D> Colliders() => World.Active<Collider2D>().Where(c => c.enabled).ToList();
 
         // The collider under the point; where several are, the newest (2D physics has no depth).
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
@@ -124,7 +123,7 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
-            foreach (var rb in World.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody2D>()).ToList())
+            foreach (var rb in World.Active<Rigidbody2D>())
             {
                 if (!rb.simulated || rb.bodyType == RigidbodyType2D.Static) continue;
                 if (rb.bodyType == RigidbodyType2D.Dynamic) rb.velocity += gravity * rb.gravityScale * dt + rb.force * dt;
@@ -203,7 +202,7 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
-            foreach (var rb in World.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody>()).ToList())
+            foreach (var rb in World.Active<Rigidbody>())
             {
                 if (rb.useGravity) rb.velocity += gravity * dt;
                 rb.transform.position += rb.velocity * dt;
@@ -215,7 +214,7 @@ namespace UnityEngine
         {
             hitInfo = default;
             float best = float.MaxValue;
-            foreach (var box in World.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<BoxCollider>()))
+            foreach (var box in World.Active<BoxCollider>())
             {
                 Vector3 s = box.transform.lossyScale, c = box.transform.position + Vector3.Scale(box.center, s);
                 Vector3 h = new Vector3(Math.Abs(box.size.x * s.x), Math.Abs(box.size.y * s.y), Math.Abs(box.size.z * s.z)) / 2;

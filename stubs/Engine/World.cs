@@ -83,7 +83,7 @@ namespace UnityEngine
                     else if (mb.awoken)
                     {
                         if (mb.enabled) Call(mb, "OnDisable");
-                        foreach (var c in coroutines.Where(c => c.owner == mb).ToList()) Stop(c);
+                        mb.StopAllCoroutines();
                     }
                 }
         }
@@ -224,8 +224,7 @@ namespace UnityEngine
             }
             if (alone) c.gameObject.components.Remove(c);
             c.destroyed = true;
-            invokes.RemoveAll(i => i.owner == c);
-            foreach (var co in coroutines.Where(co => co.owner == c).ToList()) Stop(co);
+            if (c is MonoBehaviour m) { m.CancelInvoke(); m.StopAllCoroutines(); }
         }
 
         // ---- coroutines ----
@@ -270,8 +269,8 @@ namespace UnityEngine
         };
 
         // ---- the frame ----
-        static List<MonoBehaviour> Behaviours() =>
-            objects.ToList().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<MonoBehaviour>()).ToList();
+        // The components of a kind on active objects, as they are now.
+        internal static List<T> Active<T>() => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToList();
 
         internal static void Step(float dt)
         {
@@ -279,7 +278,7 @@ namespace UnityEngine
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
 
-            foreach (var mb in Behaviours())
+            foreach (var mb in Active<MonoBehaviour>())
                 if (mb.awoken && !mb.started && mb.isActiveAndEnabled && !mb.destroyed)
                 {
                     mb.started = true;
@@ -289,7 +288,7 @@ namespace UnityEngine
             Physics2D.Step(Time.deltaTime);
             Physics.Step(Time.deltaTime);
 
-            foreach (var mb in Behaviours())
+            foreach (var mb in Active<MonoBehaviour>())
                 if (mb.started && mb.isActiveAndEnabled && !mb.destroyed) Call(mb, "Update");
 
             foreach (var inv in invokes.Where(i => i.due <= Time.time).OrderBy(i => i.due).ToList())
