@@ -1,5 +1,7 @@
 // The tests' one helper: a fresh engine for each test, and the few objects a job needs, made as a scene holds them.
+using System;
 using System.Linq;
+using System.Reflection;
 using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
@@ -93,6 +95,23 @@ public abstract class GameTest
 
     protected static bool Playing(GameObject go, string state) => go.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state);
     protected static bool Played(string clip) => Host.Played.Any(c => c != null && c.name == clip);
+
+    // A non-public field of an object.
+    protected static object F(object o, string name) => o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+    // Raises a network's event through its backing delegate.
+    protected static void Raise(object net, string ev, string tag = "t") => ((Action<string>)F(net, ev))?.Invoke(tag);
+
+    // The reward-ads manager with its video and no-video popups and block screen, hidden.
+    protected static RewardAdsManager Manager()
+    {
+        var go = Obj("RewardManager");
+        go.tag = "RewardManager";
+        var m = go.AddComponent<RewardAdsManager>();
+        m.AdPopups = new[] { Obj("VideoPopup"), Obj("NoVideoPopup") };
+        m.blockScreen = Obj("Block");
+        foreach (var p in m.AdPopups.Append(m.blockScreen)) p.SetActive(false);
+        return m;
+    }
 
     // Presses and releases at a world point, a frame each.
     protected static void Tap(float x, float y)

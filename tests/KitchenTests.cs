@@ -196,6 +196,8 @@ public class KitchenTests : GameTest, IDisposable
         Assert.True(On(m.Panel)); Assert.False(On(m.TableItems[2])); Assert.Equal(1, m.askID);
         m.ProceedOncustomEvent();
         Assert.Equal(2, m.askID);
+        Host.Run(1.05f);
+        Assert.True(On(m.TableItems[2]) && On(m.TableItems[3])); Assert.Equal(1, m.TableItems[2].transform.localScale.x, 2);
     }
 
     static PieCut Pie()
@@ -660,14 +662,12 @@ public class KitchenTests : GameTest, IDisposable
     public void J64_MoveObjectSwipe_FollowsThePressedPointerWithAnAxisLocked()
     {
         var m = Add<MoveObjectSwipe>("M", 1, 2);
-        m.lockX = true;
+        var y = Add<MoveObjectSwipe>("Y", 1, 2);
+        m.lockX = true; y.lockY = true;
         Host.Run(0.4f);
         Host.Press(); Pt(4, -3); Host.Frame();
-        Pos(m.gameObject, 1, -3);
+        Pos(m.gameObject, 1, -3); Pos(y.gameObject, 4, 2);
         Host.Release(); Pt(5, 5); Host.Frame();
         Pos(m.gameObject, 1, -3);
-        m.lockX = false; m.lockY = true;
-        Host.Press(); Pt(4, -3); Host.Frame();
-        Pos(m.gameObject, 4, 2);
     }
 }

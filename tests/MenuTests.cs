@@ -159,6 +159,7 @@ public class MenuTests : GameTest
             Assert.Same(h.popupSprs[i], h.photo.GetComponent<Image>().sprite);
         }
         h.ChoosePopup();
+        Assert.True(h.popup.activeSelf);
         int n = Array.IndexOf(h.popupSprs, h.popupImg.GetComponent<Image>().sprite);
         Assert.InRange(n, 0, 2);
         for (int i = 0; i < 3; i++)

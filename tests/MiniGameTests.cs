@@ -144,11 +144,11 @@ public class MiniGameTests : GameTest
         Corners(b.bounds);
     }
 
-    // Seed 35 gives level 1 the first pattern: Y at 0 and 19, R at 17 and 20, B at 15 and 24, G at 12 and 16,
+    // Seed 35 (the default) gives level 1 the first pattern: Y at 0 and 19, R at 17 and 20, B at 15 and 24, G at 12 and 16,
     // on a 5x5 board of tiles at (column, -row).
-    static BuddyConnect Buddy()
+    static BuddyConnect Buddy(int seed = 35)
     {
-        Random.InitState(35); MiniTop(); Cam(2, -2);
+        Random.InitState(seed); MiniTop(); Cam(2, -2);
         Add<Bounds>("WorldBorder").bounds = Objs(5);
         var c = Add<BuddyConnect>();
         c.ConnectBox = Obj("Box"); c.RunObj = Obj("Run"); c.nextBtn = Obj("Next");
@@ -227,6 +227,9 @@ public class MiniGameTests : GameTest
         Assert.Equal("0 / 4", c.connect_txt.text);
         Assert.Null(GameObject.Find("LINE"));
         Assert.True(GameObject.Find("CHAR-0-19").GetComponent<CircleCollider2D>().enabled);
+        Host.Reset(); c = Buddy(14); // level 1 is the second pattern: R at 3 and 5, tile 0 free
+        Drag(5, 0, 1, 2, 3);
+        Assert.Equal("1 / 4", c.connect_txt.text);
     }
 
     [Fact]

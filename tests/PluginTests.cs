@@ -51,10 +51,7 @@ public class PluginTests : GameTest
     class Tgl : ToggleBase { public List<bool> Got = new List<bool>(); protected override void OnValueChanged(bool isOn) => Got.Add(isOn); }
     class Pic : ImageBase { }
 
-    static object F(object o, string name) => o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
     static void Set(object o, string name, object v) => o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(o, v);
-    // Raises a network's event through its backing delegate.
-    static void Raise(object net, string ev, string tag = "t") => ((Action<string>)F(net, ev))?.Invoke(tag);
 
     // The persistent loading screen with its canvas, black overlay and background (hidden), started.
     static LS Screen(out GameObject[] parts)
@@ -69,17 +66,6 @@ public class PluginTests : GameTest
         }).ToArray();
         Host.Frame(0.5f);
         return ls;
-    }
-
-    static RewardAdsManager Manager()
-    {
-        var go = Obj("RewardManager");
-        go.tag = "RewardManager";
-        var m = go.AddComponent<RewardAdsManager>();
-        m.AdPopups = new[] { Obj("VideoPopup"), Obj("NoVideoPopup") };
-        m.blockScreen = Obj("Block");
-        foreach (var p in m.AdPopups.Append(m.blockScreen)) p.SetActive(false);
-        return m;
     }
 
     [Fact]

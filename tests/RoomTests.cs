@@ -256,6 +256,8 @@ public class RoomTests : GameTest
         Assert.Equal(0.75f, f.scroll.horizontalNormalizedPosition);
         f.closeFridge();
         Assert.True(On(f.CatPlayer) && !On(f.MainCat));
+        f.gameObject.SetActive(false); f.gameObject.SetActive(true); Host.Frame();
+        Assert.Equal(new[] { "0-1", "1-1", "2-1" }, Kids(f.TableParent).Select(t => t.name));
     }
 
     // A tool limited to -5..5 both ways, with dust at (1, 0) and (4, 3), while a cat bathes.

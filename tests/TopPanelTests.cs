@@ -159,7 +159,7 @@ public class TopPanelTests : GameTest
         t.openOutOfPanel();
         Assert.True(t.outOfPanel.activeSelf);
         t.openIAPPanel();
-        Assert.Equal((true, false), (t.IAP_Panel.activeSelf, t.outOfPanel.activeSelf));
+        Assert.Equal((true, false, 0f, true), (t.IAP_Panel.activeSelf, t.outOfPanel.activeSelf, Time.timeScale, pause.isGamePaused));
         t.GoToHome(); Host.Frame();
         Assert.Equal("Bedroom", Host.ActiveScene);
         t.GoToStoryWorld(); Host.Frame();
@@ -179,7 +179,7 @@ public class TopPanelTests : GameTest
         t.closeIAPPanel();
         Assert.True(cat.isWalkable);
         t.openIAPPanel();
-        Assert.True(cat.isWalkable);
+        Assert.False(cat.isWalkable);
     }
 
     [Fact]
@@ -401,6 +401,7 @@ public class TopPanelTests : GameTest
     [Fact]
     public void J29_RewardDressup_Rule_TestingOrVideoUnlocks()
     {
+        var ads = Manager();
         var r = Dressup();
         Host.Frame();
         r.RewardCheck();
@@ -410,9 +411,14 @@ public class TopPanelTests : GameTest
         r.isTesting = true;
         r.UnlockReward(first);
         Assert.Equal((false, 1), (first.activeSelf, PlayerPrefs.GetInt("Hat0")));
-        r.curRewardBtn = second;
-        r.VideoAdComplete();
+        r.isTesting = false;
+        r.UnlockReward(second);
+        r.PlayVideoAds();
+        Assert.True(second.activeSelf && ads.AdPopups[1].activeSelf);
+        ads.CloseAndPlayAdVideo();
+        Raise(HeyzapHandler.Instance, "OnRewardedVideoAdResultComplete", "default");
         Assert.Equal((false, 1, true), (second.activeSelf, PlayerPrefs.GetInt("Hat1"), Drags(r.RewardObjBtns[2])));
+        ads.OnVideoComplete = null; // the network outlives this scene; no later test's completion reaches it
     }
 
     [Fact]

@@ -97,8 +97,8 @@ public class BuddyConnect : MonoBehaviour {
 		for(int i = 0; i < isFinished.Length; i++){
 			isFinished[i] = false;
 		}
-		for(int i = 0; i < avoidIntersect.Length; i++){
-			isCrossed[avoidIntersect[i]] = true;
+		for(int i = 0; i < isCrossed.Length; i++){
+			isCrossed[i] = false;
 		}
 		connectCount = 0;
 		connect_txt.text = connectCount + " / 4";

@@ -185,6 +185,7 @@ public static class ExtensionMethods
 
     public static void popUp(this GameObject obj, float from, float to, float time)
     {
+        obj.SetActive(true);
         obj.SetScale(from);
         iTween.ScaleTo(obj, new Vector3(to, to, to), time);
     }

@@ -61,8 +61,7 @@ public class FridgeStorage : MonoBehaviour
     void OnEnable () {
         CatPlayer.SetActive(false);
         MainCat.SetActive(true);
-        checkStock();
-        showStockInTable();
+        RefreshTableFood();
     }
 
     void checkStock()

@@ -10,7 +10,7 @@ public class MoveObjectSwipe : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		if (lockX) {
+		if (lockX || lockY) {
 			Invoke ("getX", 0.3f);
 		
 		}

@@ -133,7 +133,8 @@ public class RewardDressup : MonoBehaviour {
 
 	public void PlayVideoAds()
 	{
-		
+		RewardAdsManager.Instance.OnVideoComplete = VideoAdComplete;
+		RewardAdsManager.Instance.RewardVideoPlay ();
 	}
 
 

@@ -174,10 +174,10 @@ public class TopPanelUI : MonoBehaviour
 	{
 		
 		if (GamePaused.Instance != null) {
-			Time.timeScale = 1;
-			GamePaused.Instance.isGamePaused = false;
+			Time.timeScale = 0;
+			GamePaused.Instance.isGamePaused = true;
 		} else if (CatBehaviour.Instance != null) {
-			CatBehaviour.Instance.isWalkable = true;
+			CatBehaviour.Instance.isWalkable = false;
 		}
 		IAP_Panel.SetActive(true);
 		outOfPanel.SetActive (false);
