@@ -239,16 +239,22 @@ public class PluginTests : GameTest
         Assert.Equal(events.Select(e => e.Name + "!"), got);
     }
 
+    // A notification toggle over the handler, woken as its scene loads.
+    static NotificationToggleButton Toggle(Notes notes)
+    {
+        using (Host.Build())
+        {
+            var button = Add<NotificationToggleButton>();
+            Set(button, "_notificationsHandler", notes);
+            return button;
+        }
+    }
+
     [Fact]
     public void J09_NotificationToggleButton_ShowsAndWritesTheHandlersState()
     {
         var notes = new Notes();
-        NotificationToggleButton button;
-        using (Host.Build())
-        {
-            button = Add<NotificationToggleButton>();
-            Set(button, "_notificationsHandler", notes);
-        }
+        var button = Toggle(notes);
         Assert.False(button.ToggleComponent.isOn);
         Assert.Equal(0, notes.Sets);
         button.ToggleComponent.isOn = true;
@@ -260,12 +266,7 @@ public class PluginTests : GameTest
     public void J09_NotificationToggleButton_Rule_ReEnableShowsTheCurrentStateWithoutWritingIt()
     {
         var notes = new Notes();
-        NotificationToggleButton button;
-        using (Host.Build())
-        {
-            button = Add<NotificationToggleButton>();
-            Set(button, "_notificationsHandler", notes);
-        }
+        var button = Toggle(notes);
         button.gameObject.SetActive(false);
         notes.On = true;
         button.gameObject.SetActive(true);
