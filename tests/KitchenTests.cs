@@ -133,7 +133,7 @@ public class KitchenTests : GameTest, IDisposable
         Host.Run(3.1f);
         Assert.True(On(f.arrow));
         f.EnableMeatClick();
-        for (int i = 0; i < 20; i++) f.MeatClick(0);
+        for (int i = 0; i < 40; i++) f.MeatClick(0);
         Assert.False(On(f.arrows[0])); Assert.Equal(0.5f, f.bar.transform.localScale.x, 2); Assert.Equal(0, next);
         for (int i = 0; i < 20; i++) f.MeatClick(1);
         Assert.Equal(1, next); Assert.False(On(f.loadbar) || Drags(f.fryObjs[1]));
@@ -454,7 +454,7 @@ public class KitchenTests : GameTest, IDisposable
         Line(c.scissorD, 50);
         Assert.True(On(c.cut1));
         Host.Run(1.7f);
-        Assert.True(On(c.cloth1E) && On(c.cloth3)); Assert.False(On(c.cloth1) || On(c.cut1));
+        Assert.True(On(c.cloth1E) && On(c.cloth3)); Assert.False(On(c.cloth1) || On(c.cut1) || On(c.cutPart[0].gameObject) || On(c.cutPart[1].gameObject));
         Line(c.scissorD, 50);
         Host.Run(1.7f);
         Assert.True(On(c.cloth3E) && On(c.moreBtn) && On(c.nextBtn[0]) && c.flower1.isPlaying); Assert.False(On(c.cloth3) || On(c.dragItems));

@@ -259,7 +259,7 @@ public class MenuTests : GameTest
         var s = Add<sceneSlide>("Slide", 0, 0, holder);
         s.gameObject.AddComponent<Image>().enabled = false;
         s.gameObject.AddComponent<Animator>();
-        s.txture = new Texture2D(8, 8);
+        s.txture = new Texture2D(1070, 800);
         s.slideImg = Obj("SlideImg", 0, 0, holder);
         s.Txt = Txt();
         return s;
@@ -279,6 +279,7 @@ public class MenuTests : GameTest
         Assert.Equal("Park", Host.ActiveScene);
         Assert.True(s != null && sw == null);
         Assert.True(s.GetComponent<Image>().enabled && Playing(s.gameObject, "SlideLeft"));
+        Assert.Empty(Host.Errors);
     }
 
     [Fact]

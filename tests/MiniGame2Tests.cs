@@ -103,7 +103,7 @@ public class MiniGame2Tests : GameTest
         Assert.InRange(rb.velocity.y, 5f, 6.25f);
         Assert.True(star == null);
         Assert.Equal(1, top.curStar);
-        Near(new Vector3(2.5f, 0.9f, 0), jc.starParticle.transform.position);
+        Near(new Vector3(2.5f, 0.9f, 0), jc.starParticle.transform.position); Assert.True(jc.starParticle.isPlaying);
         Assert.Empty(Host.Errors);
     }
 
@@ -154,7 +154,7 @@ public class MiniGame2Tests : GameTest
         Assert.True(r.JumpCat.activeSelf && !r.runCat.activeSelf);
         Assert.True(Played("jump"));
         Host.Run(3);
-        Assert.True(TopPanelUI.Instance.curScore > 0);
+        Assert.Equal(1, TopPanelUI.Instance.curScore);
         Assert.Empty(Host.Errors);
     }
 
@@ -432,14 +432,14 @@ public class MiniGame2Tests : GameTest
         var x = t.CatModel.transform.position.x;
         Assert.InRange(x, 17.9f, 18.2f);
         Near(new Vector3(x + 4, 1, -10), t.MyCam.transform.position);
-        Assert.True(TopPanelUI.Instance.curScore > 0);
+        Assert.Equal(1, TopPanelUI.Instance.curScore);
         t.SwipeDown();
         Assert.All(LogColliders(), Assert.False);
         Assert.True(t.sliding.activeSelf && t.swipeSnd.isPlaying);
         Host.Run(1);
         Assert.All(LogColliders(), Assert.True);
         Assert.True(t.running.activeSelf && !t.sliding.activeSelf);
-        t.SwipeUp();
+        Host.Frame(1f / 120); t.SwipeUp();
         Assert.True(t.jumping.activeSelf && t.jumpSnd.isPlaying);
         Assert.Equal(400f / 60, t.catmodelRigidbody.velocity.y, 3);
         t.coinStarCollect();

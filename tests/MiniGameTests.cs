@@ -307,7 +307,7 @@ public class MiniGameTests : GameTest
             Lane(car, car.name.ToLower());
         }
         Assert.Equal(2, t.curStar);
-        Assert.True(t.curScore >= 1);
+        Assert.Equal(1, t.curScore);
         d.CarMoveDown();
         At(-5.89f, -2, d.playerCar); Lane(d.playerCar, "down"); Assert.Equal("DOWN", d.carlane);
         d.CarMoveUp();
@@ -356,14 +356,14 @@ public class MiniGameTests : GameTest
     {
         var g = Galaxy(); var t = TopPanelUI.Instance;
         Host.Frame();
-        Assert.Equal(-9.01f, g.leftBound, 2); Assert.Equal(8.77f, g.rightBound, 2);
-        Assert.Equal(-5.07f, g.bottomBound, 2); Assert.Equal(4.93f, g.topBound, 2);
-        At(-6.81f, 0, g.playerShip);
+        Assert.Equal(-8.89f, g.leftBound, 2); Assert.Equal(8.89f, g.rightBound, 2);
+        Assert.Equal(-5, g.bottomBound, 2); Assert.Equal(5, g.topBound, 2);
+        At(-6.69f, 0, g.playerShip);
         Host.Run(2.05f);
         var rock = GameObject.Find("ASTROIDS");
         Assert.Equal(g.galaxy.transform, rock.transform.parent);
         Assert.True(rock.GetComponent<laser_beam>().isActive);
-        Assert.InRange(rock.transform.position.x, 13, 13.77f);
+        Assert.InRange(rock.transform.position.x, 13, 13.89f);
         Host.Run(2);
         Assert.NotNull(GameObject.Find("ENEMY"));
         g.health = 0.6f; g.healthUpdate(); Host.Run(0.55f);
@@ -475,12 +475,12 @@ public class MiniGameTests : GameTest
         Assert.Equal(30, j.Starparent.transform.childCount);
         for (int i = 1; i < 30; i++)
             Assert.InRange(Kid(j.Starparent, i).transform.position.x - Kid(j.Starparent, i - 1).transform.position.x, 2, 4);
-        Host.PointAt(Vector3.zero); Host.Press(); Host.Frame(); Host.Release();
+        Host.PointAt(Vector3.zero); Host.Press(); Host.Frame(1f / 120); Host.Release();
         Assert.Equal(200f / 60, j.rigidBody2dcat.velocity.y, 3);
         Host.Run(2.5f);
         Assert.InRange(j.TomCat.transform.position.x, 7.4f, 7.6f);
         Assert.Equal(j.TomCat.transform.position.x + 4, j.myCam.transform.position.x, 3);
-        Assert.True(t.curScore >= 1);
+        Assert.Equal(1, t.curScore);
         j.jetCatScore();
         Assert.Equal("1", j.StarScoreText.text);
         j.JetCatRestart();

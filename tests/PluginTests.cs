@@ -211,23 +211,25 @@ public class PluginTests : GameTest
     }
 
     [Fact]
-    public void J08_SingleAdvertisementHandler_Rule_TagChoosesTheCallAndOnlyFetchFailureOrCloseReloads()
+    public void J08_SingleAdvertisementHandler_Rule_TagChoosesTheCallOnlyFetchFailureOrCloseReloadsAndACloseEndsTheCall()
     {
         var net = new Net();
         var ads = new SingleAdvertisementHandler(net);
         net.Calls.Clear();
         var got = new List<string>();
+        ads.ShowInterstitialAd(() => got.Add("i closed"), () => got.Add("i failed"));
+        Raise(net, "OnInterstitialAdHide"); Raise(net, "OnInterstitialAdFetchFailed");
         ads.ShowInterstitialAd(null, null);
         Raise(net, "OnInterstitialAdFetchFailed");
         ads.ShowRewardedVideoAd("bonus", () => got.Add("won"), () => got.Add("closed"), () => got.Add("failed"));
         Raise(net, "OnRewardedVideoAdShowFailed");
-        Raise(net, "OnRewardedVideoAdHide");
-        Assert.Equal(new[] { "show i", "preload i", "show v bonus", "preload v bonus" }, net.Calls);
-        Assert.Equal(new[] { "failed", "closed" }, got);
+        Raise(net, "OnRewardedVideoAdHide"); Raise(net, "OnRewardedVideoAdResultComplete");
+        Assert.Equal(new[] { "show i", "preload i", "show i", "preload i", "show v bonus", "preload v bonus" }, net.Calls);
+        Assert.Equal(new[] { "i closed", "failed", "closed" }, got);
     }
 
     [Fact]
-    public void J08_SingleAdvertisementHandler_Rule_ForwardsTheFirstOfEachNetworkEvent()
+    public void J08_SingleAdvertisementHandler_Rule_ForwardsEveryNetworkEvent()
     {
         var net = new Net();
         var ads = new SingleAdvertisementHandler(net);
@@ -236,7 +238,7 @@ public class PluginTests : GameTest
         foreach (var e in events) e.AddEventHandler(ads, (Action<string>)(m => got.Add(e.Name + m)));
         foreach (var e in events) { Raise(net, e.Name, "!"); Raise(net, e.Name, "?"); }
         Assert.Equal(13, events.Length);
-        Assert.Equal(events.Select(e => e.Name + "!"), got);
+        Assert.Equal(events.SelectMany(e => new[] { e.Name + "!", e.Name + "?" }), got);
     }
 
     // A notification toggle over the handler, woken as its scene loads.

@@ -136,7 +136,7 @@ public class RoomTests : GameTest
         Assert.True(Playing(g, "Walking") && X(g) == 1); Assert.InRange(g.transform.position.x, -7, -6);
         Host.Run(3);
         At(g, 0, -2); Assert.True(Playing(g, "Idle") && !On(entered)); Assert.Equal("center", CommonManager.catScreenPos);
-        c.GetAwayFromRoom();
+        c.GetAwayFromRoom(); Host.Frame();
         Assert.True(Playing(g, "Walking") && X(g) == -1 && On(gone));
         Host.Run(3.1f);
         At(g, -8, -2); Assert.False(On(gone));
@@ -150,6 +150,8 @@ public class RoomTests : GameTest
         Host.Run(1);
         Assert.True(X(a.gameObject) == -1 && X(b.gameObject) == 1);
         Assert.InRange(a.transform.position.x, 6, 7); Assert.InRange(b.transform.position.x, -7, -6);
+        Host.Run(3); a.GetAwayFromRoom(); Host.Run(3.1f);
+        At(a.gameObject, 8, -2); Assert.Equal(1, X(a.gameObject));
         a.SetEntryPoint("center");
         var d = Cat("Bathroom").gameObject; d.GetComponent<CatBehaviour>().isStartEnter = true; d.transform.position = new Vector3(3, -2);
         Host.Run(1);
@@ -455,7 +457,7 @@ public class RoomTests : GameTest
     }
 
     [Fact]
-    public void J43_CleaningManager_Rule_IconModeOffersOneIconAtATime()
+    public void J43_CleaningManager_Rule_IconModeOffersOneIconAtATimeAndAnOrderMayNameOneObject()
     {
         var m = Cleaning(); m.isDragObjAtStart = false; m.isIconClean = true; m.cleanIconBtn = Imgs(2, "Icon");
         Host.Frame();
@@ -464,6 +466,10 @@ public class RoomTests : GameTest
         m.EnableObj(1);
         Drag(m.CleanObjects[1], m.BeginClean, m.onDrag, m.EndClean, 2, 0, 2, 0, 2, 0, 2, 0, 2, 0);
         Assert.True(!On(m.CleanObjects[1]) && Drags(icon[0]) && !Drags(icon[1]));
+        var one = Cleaning(); one.isDragObjAtStart = false; one.cleaningOrder = "1";
+        Host.Frame();
+        Drag(one.CleanObjects[1], one.BeginClean, one.onDrag, one.EndClean, 2, 0, 2, 0, 2, 0, 2, 0, 2, 0);
+        Assert.False(On(one.CleanObjects[1])); Assert.Empty(Host.Errors);
     }
 
     // Two items at (-6, 0) and (-6, 2) for the slots (3, 0) and (3, 4).

@@ -352,6 +352,9 @@ public class BuddyConnect : MonoBehaviour {
 		for(int i = 0; i < isFinished.Length; i++){
 			isFinished[i] = false;
 		}
+		for(int i = 0; i < isCrossed.Length; i++){
+			isCrossed[i] = false;
+		}
 		for(int i = 0; i < avoidIntersect.Length; i++){
 			isCrossed[avoidIntersect[i]] = true;
 		}

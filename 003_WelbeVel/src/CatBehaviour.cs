@@ -195,8 +195,8 @@ public class CatBehaviour : MonoBehaviour
         else if (EnterRight || ForceRight)
         {
             isWalking = true;
-            this.gameObject.moveTo(this.gameObject, centerPos, LeftPos, 3, this.gameObject, "ExitRoom");
-            flipCat(LeftPos.transform.position);
+            this.gameObject.moveTo(this.gameObject, centerPos, RightPos, 3, this.gameObject, "ExitRoom");
+            flipCat(RightPos.transform.position);
             this.gameObject.Play(catAnim[1], true);
         }
     }
@@ -295,7 +295,7 @@ public class CatBehaviour : MonoBehaviour
                 }
             }
 
-            if (isWalking)
+            if (isWalking && GetComponent<iTween>() == null)
             {
                 this.transform.position = Vector3.LerpUnclamped(this.transform.position, curTouchPos, walkSpeed * Time.deltaTime);
                 if (Mathf.RoundToInt(this.transform.position.x) == Mathf.RoundToInt(curTouchPos.x))

@@ -202,8 +202,8 @@ public class ChooseFabric : MonoBehaviour {
     }
 
     void cutStop(){
-        cutPart [0].gameObject.SetActive (true);
-        cutPart [1].gameObject.SetActive (true);
+        cutPart [0].gameObject.SetActive (false);
+        cutPart [1].gameObject.SetActive (false);
         cut1.SetActive (false);
         cut2.SetActive (false);
         settingMngr.StopSounds ();

@@ -241,7 +241,7 @@ public class CleaningManager : MonoBehaviour
                         ErrorThrow("Star Particle Not Set");
                     }
                     curObj.SetActive(false);
-                    if (DragEndObjs.Length > (i))
+                    if (DragEndObjs.Length > (curEndID))
                     {
                         DragEndObjs[curEndID].SetActive(true);
                     }
@@ -302,7 +302,7 @@ public class CleaningManager : MonoBehaviour
             {
                 tempArr2[i] = int.Parse(cleaningOrder[i].ToString());
             }
-            rub = new bool[tempArr2.Length];
+            rub = new bool[CleanObjects.Length];
             curID = tempArr2[curBtn];
         }
 

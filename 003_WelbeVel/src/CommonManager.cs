@@ -103,8 +103,8 @@ public class CommonManager : MonoBehaviour {
             {
                 totalValue -= moneyVal[i];
                 Vector3 pos = parentObj.transform.position;
-                float px = Random.Range(-1, 1);
-                float py = Random.Range(-1, 1);
+                float px = Random.Range(-1f, 1f);
+                float py = Random.Range(-1f, 1f);
                 pos = new Vector3(pos.x + px, pos.y + py, pos.z);
                 lst.Add(CreateGameObject(runTimeObj, moneySprs[i], pos, parentObj, moneyVal[i], spriteRatio, i));
             }

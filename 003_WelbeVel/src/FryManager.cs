@@ -44,7 +44,7 @@ public class FryManager : MonoBehaviour
     {
 
         arrows[n].SetActive(false);
-        alphas[n] += 0.05f;
+        alphas[n] = Mathf.Min(1, alphas[n] + 0.05f);
         fryObjs[n].setAlpha(alphas[n]);
         fryDummyObjs[n].SetScale(1-alphas[n]);
         loadbar.SetActive(true);

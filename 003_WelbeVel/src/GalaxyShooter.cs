@@ -32,10 +32,10 @@ public class GalaxyShooter : MonoBehaviour {
 
 		Vector3 bnds = myCam.ScreenToWorldPoint (new Vector3(0, 0,0));
 
-		leftBound = bnds.x;
-		rightBound = screenWidth + bnds.x;
-		topBound = screenHeight + bnds.y;
-		bottomBound = bnds.y;
+		leftBound = 0;
+		rightBound = screenWidth;
+		topBound = screenHeight;
+		bottomBound = 0;
 
 		playerShip.transform.position = myCam.ScreenToWorldPoint (new Vector3(rightBound, topBound));
 		rightBound = playerShip.transform.position.x;

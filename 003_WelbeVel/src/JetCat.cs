@@ -69,7 +69,7 @@ public class JetCat : MonoBehaviour {
         {
             IsStarted = true;
             print("clicked");
-            rigidBody2dcat.velocity = Vector2.up * 200 * Time.deltaTime;
+            rigidBody2dcat.velocity = Vector2.up * 200 / 60f;
         }
         if (IsStarted)
         {
@@ -192,5 +192,6 @@ public class JetCat : MonoBehaviour {
     {
         curScore += 0.2f;
         TopPanelUI.Instance.updateScore((Mathf.FloorToInt(curScore)));
+        curScore -= Mathf.FloorToInt(curScore);
     }
 }

@@ -57,5 +57,6 @@ public class JumpCatControl : MonoBehaviour
 
     void PlayStarParticle(GameObject obj) {
         starParticle.gameObject.SetPosition(obj);
+        starParticle.Play();
     }
 }

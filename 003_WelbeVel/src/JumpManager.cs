@@ -179,6 +179,7 @@ public class JumpManager : MonoBehaviour
             {
                 Destroy(platformList[i].gameObject);
                 platformList.RemoveAt(i);
+                i--;
             }
         }
     }

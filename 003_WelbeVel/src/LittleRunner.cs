@@ -192,5 +192,6 @@ public class LittleRunner : MonoBehaviour {
 	private void Score(){
 		curScore += 0.2f;
 		TopPanelUI.Instance.updateScore (Mathf.FloorToInt (curScore));
+		curScore -= Mathf.FloorToInt (curScore);
 	}
 }

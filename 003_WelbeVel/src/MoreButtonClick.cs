@@ -13,6 +13,8 @@ public class MoreButtonClick : EventTrigger {
 		}
 	}
 	public override void OnPointerClick(PointerEventData data){ 
-		moreManager.Show ();	
+		if (moreManager != null) {
+			moreManager.Show ();
+		}
 	}
 }

@@ -29,6 +29,7 @@ public class RewardAdsManager : MonoBehaviour
             {
                 if (i != 0)
                 {
+                    AdDisable();
                     Destroy(gameObject);
                 }
             }
@@ -97,6 +98,7 @@ public class RewardAdsManager : MonoBehaviour
         }
         Debug.Log("RewardAd - ShowRewardedAd - End");
         HeyzapHandler.Instance.ShowRewardedVideoAds();
+        isVideoAvailable = false;
     }
 
     public bool IsAvailable()

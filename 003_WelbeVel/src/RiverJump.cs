@@ -182,6 +182,7 @@ public class RiverJump : MonoBehaviour
             if (woodList[i].transform.position.x + woodHalfWidth < barders[0].transform.position.x) {
                 Destroy(woodList[i]);
                 woodList.RemoveAt(i);
+                i--;
             }
         }
     }

@@ -1,7 +1,7 @@
 /*
  * Runs a three-step sewing level: the player drags a needle choice, then a thread choice, and
  * finally drops onto the machine to stitch the garment. The private levelMode moves from 0 to 1 to
- * 3, and EndDrag branches on it. BeginDrag records which item was picked and where it started,
+ * 3, then 4 as stitching starts. EndDrag branches on it; BeginDrag records the item and its start,
  * onDrag follows the pointer, and EndDrag applies the choice. Shared commonVar values pick the
  * cloth colours and which garment (DressMode) is sewn. After a timed animation, stopCloth swaps in
  * the finished garment and levelEnd shows the right next button.
@@ -52,12 +52,12 @@ public class StitchLevel : MonoBehaviour
 	}
 	/// <summary>
 	/// Draggable items are named by 1-based number, so an object named "2" gives curId 1 and
-	/// selects needleSp[1], threadSp[1] and threadColor[1]. In mode 3 the parse is skipped, so
+	/// selects needleSp[1], threadSp[1] and threadColor[1]. From mode 3 on the parse is skipped, so
 	/// curId keeps the thread choice.
 	/// </summary>
 	public void BeginDrag(GameObject obj)
 	{
-		if(levelMode!=3)
+		if(levelMode<3)
 		{
 			curId=int.Parse(obj.name);
 			curId-=1;
@@ -140,7 +140,7 @@ public class StitchLevel : MonoBehaviour
 				settingMngr.PlayParticleSnd(10);
 			}
 			machine.GetComponent<Animator>().enabled=true;
-
+			levelMode=4;
 		}
 	}
 	void stopCloth()

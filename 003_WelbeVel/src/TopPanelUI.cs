@@ -344,7 +344,7 @@ public class TopPanelUI : MonoBehaviour
 
 		}
 
-		Invoke ("destroyParent", 1f);
+		Destroy (parentObj, 1f);
 
 	}
 

@@ -200,9 +200,9 @@ public class TreeRunner : MonoBehaviour
             // This cancels a pending slide reset, so it cannot put the running pose back in the
             // middle of a jump.
             CancelInvoke("DownReset");
-            // The speed is multiplied by the frame time of the swipe call. At 60 fps this gives
-            // about 400 × 0.0167 ≈ 6.7 units per second.
-            catmodelRigidbody.velocity = Vector2.up * 400 * Time.deltaTime;
+            // The speed is 400 over a frame time of 1/60 s, about 6.7 units per second at any
+            // frame rate.
+            catmodelRigidbody.velocity = Vector2.up * 400 / 60f;
             jumping.SetActive(true);
             running.SetActive(false);
             sliding.SetActive(false);
@@ -235,7 +235,7 @@ public class TreeRunner : MonoBehaviour
                     a[i].transform.GetChild(1).GetComponent<PolygonCollider2D>().enabled = false;
                 }
             }
-            catmodelRigidbody.velocity = Vector2.right * 250 * Time.deltaTime;
+            catmodelRigidbody.velocity = Vector2.right * 250 / 60f;
             jumping.SetActive(false);
             running.SetActive(false);
             sliding.SetActive(true);
@@ -281,6 +281,7 @@ public class TreeRunner : MonoBehaviour
     {
         curScore += 0.2f;
         topPanel.updateScore(Mathf.FloorToInt(curScore));
+        curScore -= Mathf.FloorToInt(curScore);
     }
 
 }

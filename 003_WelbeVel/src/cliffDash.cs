@@ -56,6 +56,7 @@ public class cliffDash : MonoBehaviour
         // changes keep the car's current x.
         CarupPos.transform.position = new Vector3(borderposes[0].x + 3, CarupPos.transform.position.y, 0);
         playerCar.transform.position = CarupPos.transform.position;
+        carlane = "UP";
         playerCar.transform.GetChild(0).GetComponent<SpriteRenderer>().sortingLayerName = "up";
         playerCar.transform.GetChild(1).GetComponent<SpriteRenderer>().sortingLayerName = "up";
         playerCar.transform.GetChild(2).GetComponent<SpriteRenderer>().sortingLayerName = "up";
@@ -145,5 +146,6 @@ public class cliffDash : MonoBehaviour
         // one point every 2.5 seconds.
         curScore += 0.2f;
         TopPanelUI.Instance.updateScore(Mathf.FloorToInt(curScore));
+        curScore -= Mathf.FloorToInt(curScore);
     }
 }

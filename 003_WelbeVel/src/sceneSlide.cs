@@ -85,8 +85,8 @@ public class sceneSlide : MonoBehaviour
         txture.Apply();
 
         // Centers the screen copy in a 1070x800 area: a 960x640 screen gets integer offsets 55 and
-        // 80.
-        txture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), (1070-Screen.width)/2, (800-Screen.height)/2);        
+        // 80, and of a larger screen only the centre 1070x800 is read.
+        txture.ReadPixels(new Rect(Mathf.Max(0, (Screen.width-1070)/2), Mathf.Max(0, (Screen.height-800)/2), Mathf.Min(Screen.width, 1070), Mathf.Min(Screen.height, 800)), Mathf.Max(0, (1070-Screen.width)/2), Mathf.Max(0, (800-Screen.height)/2));        
         txture.Apply();
 
         SceneManager.LoadSceneAsync(curLevel);

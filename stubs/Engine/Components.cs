@@ -15,8 +15,14 @@ namespace UnityEngine
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
         public void SetPixel(int x, int y, Color color) { }
         public void Apply() { }
-        // The screen is blank: reading it changes nothing.
-        public void ReadPixels(Rect source, int destX, int destY) { }
+        // The screen is blank: reading it changes nothing. As the engine does, a read from outside the
+        // screen or into outside the texture is logged as an error and the frame goes on.
+        public void ReadPixels(Rect source, int destX, int destY)
+        {
+            if (source.x < 0 || source.y < 0 || source.x + source.width > Screen.width || source.y + source.height > Screen.height
+                || destX < 0 || destY < 0 || destX + source.width > width || destY + source.height > height)
+                World.LogException(new ArgumentException("Trying to read pixel out of bounds"));
+        }
         // Takes the size from a PNG's header.
         public bool LoadImage(byte[] data)
         {

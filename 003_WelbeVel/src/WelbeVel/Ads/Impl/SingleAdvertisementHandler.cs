@@ -169,6 +169,7 @@ namespace WelbeVel.Ads.Impl
                 // Github issue  #161: Retry fetching interstitial if it fails.
                 if (this._interstitialFetchRetryCounter < RetryTimes)
                 {
+                    this._interstitialFetchRetryCounter++;
                     this.PreloadInterstitialAd(tag);
                 }
 
@@ -206,11 +207,13 @@ namespace WelbeVel.Ads.Impl
                 this.PreloadInterstitialAd(tag);
 
                 this._interstitialAd.OnInterstitialAdHide -= onClose;
+                this._interstitialAd.OnInterstitialAdFetchFailed -= onFetchFailed;
+                this._interstitialAd.OnInterstitialAdShowFailed -= onShowFailed;
             };
 
             // The handlers are attached before the show request, so events the network raises
             // during or right after showing reach this call's callbacks. Each Show call adds its
-            // own set, and only the handler whose event fires removes itself.
+            // own set; a handler whose event fires removes itself, and the close removes the set.
             this._interstitialAd.OnInterstitialAdFetchFailed += onFetchFailed;
             this._interstitialAd.OnInterstitialAdShowFailed += onShowFailed;
             this._interstitialAd.OnInterstitialAdHide += onClose;
@@ -277,6 +280,7 @@ namespace WelbeVel.Ads.Impl
                 // Github issue  #161: Retry fetching rewardedVideo if it fails.
                 if (this._rewardedVideoFetchRetryCounter < RetryTimes)
                 {
+                    this._rewardedVideoFetchRetryCounter++;
                     this.PreloadRewardedVideoAd(tag);
                 }
 
@@ -323,6 +327,9 @@ namespace WelbeVel.Ads.Impl
                     this.PreloadRewardedVideoAd(tag);
 
                     this._rewardedVideoAd.OnRewardedVideoAdHide -= onClose;
+                    this._rewardedVideoAd.OnRewardedVideoAdFetchFailed -= onFetchFailed;
+                    this._rewardedVideoAd.OnRewardedVideoAdShowFailed -= onShowFailed;
+                    this._rewardedVideoAd.OnRewardedVideoAdResultComplete -= onComplete;
                 };
 
             // All four handlers are attached before the show request, so events raised while the
@@ -435,30 +442,24 @@ namespace WelbeVel.Ads.Impl
         {
             // banner as no tag
             Action<string> onBannerError = null;
-            // Forwards a network banner error to this handler's OnBannerAdError if it has
-            // listeners, then detaches itself, so only the first banner error after construction
-            // is forwarded.
+            // Forwards each network banner error to this handler's OnBannerAdError if it has
+            // listeners.
             onBannerError = (mssg) =>
                 {
                     if (OnBannerAdError != null)
                     {
                         OnBannerAdError.Invoke(mssg);
                     }
-                    
-                    this._bannerAd.OnBannerAdError -= onBannerError;
                 };
 
             Action<string> onBannerLoaded = null;
-            // Forwards the network's banner-loaded message to OnBannerAdLoaded, then detaches
-            // itself after this first call.
+            // Forwards each of the network's banner-loaded messages to OnBannerAdLoaded.
             onBannerLoaded = (mssg) =>
                 {
                     if (OnBannerAdLoaded != null)
                     {
                         OnBannerAdLoaded.Invoke(mssg);
                     }
-
-                    this._bannerAd.OnBannerAdLoaded -= onBannerLoaded;
                 };
 
             // register to banner
@@ -476,16 +477,14 @@ namespace WelbeVel.Ads.Impl
             // interstitial as default tag
             Action<string> onInterstitialAdAvailable = null;
             // Every interstitial forwarder below follows one pattern. It passes the message to the
-            // matching public event if that event has listeners, then detaches from the network
-            // event after its first call.
+            // matching public event if that event has listeners, and stays attached for later
+            // events.
             onInterstitialAdAvailable = (mssg) =>
                 {
                     if (OnInterstitialAdAvailable != null)
                     {
                         OnInterstitialAdAvailable.Invoke(mssg);
                     }
-                                        
-                    this._interstitialAd.OnInterstitialAdAvailable -= onInterstitialAdAvailable;
                 };
 
             Action<string> onInterstitialAdFetchFailed = null;
@@ -495,8 +494,6 @@ namespace WelbeVel.Ads.Impl
                     {
                         OnInterstitialAdFetchFailed.Invoke(mssg);
                     }
-                    
-                    this._interstitialAd.OnInterstitialAdFetchFailed -= onInterstitialAdFetchFailed;
                 };
 
             Action<string> onInterstitialAdHide = null;
@@ -506,8 +503,6 @@ namespace WelbeVel.Ads.Impl
                     {
                         OnInterstitialAdHide.Invoke(mssg);
                     }
-                    
-                    this._interstitialAd.OnInterstitialAdHide -= onInterstitialAdHide;
                 };
 
             Action<string> onInterstitialAdShow = null;
@@ -517,8 +512,6 @@ namespace WelbeVel.Ads.Impl
                     {
                         OnInterstitialAdShow.Invoke(mssg);
                     }
-                    
-                    this._interstitialAd.OnInterstitialAdShow -= onInterstitialAdShow;
                 };
 
             Action<string> onInterstitialAdShowFailed = null;
@@ -528,8 +521,6 @@ namespace WelbeVel.Ads.Impl
                     {
                         OnInterstitialAdShowFailed.Invoke(mssg);
                     }
-
-                    this._interstitialAd.OnInterstitialAdShowFailed -= onInterstitialAdShowFailed;
                 };
 
             // register to interstitial
@@ -551,16 +542,14 @@ namespace WelbeVel.Ads.Impl
         {
             // rewardedVideo as no tag, timed trigger.
             Action<string> onRewardedVideoAdAvailable = null;
-            // Every rewarded video forwarder below follows the interstitial pattern. It passes the
-            // message on once, then removes itself from the network event.
+            // Every rewarded video forwarder below follows the interstitial pattern. It passes each
+            // message on and stays attached.
             onRewardedVideoAdAvailable = (mssg) =>
                 {
                     if (OnRewardedVideoAdAvailable != null)
                     {
                         OnRewardedVideoAdAvailable.Invoke(mssg);
                     }
-                                      
-                    this._rewardedVideoAd.OnRewardedVideoAdAvailable -= onRewardedVideoAdAvailable;
                 };
 
             Action<string> onRewardedVideoAdFetchFailed = null;
@@ -570,8 +559,6 @@ namespace WelbeVel.Ads.Impl
                     {
                         OnRewardedVideoAdFetchFailed.Invoke(mssg);
                     }
-                    
-                    this._rewardedVideoAd.OnRewardedVideoAdFetchFailed -= onRewardedVideoAdFetchFailed;
                 };
 
             Action<string> onRewardedVideoAdHide = null;
@@ -581,8 +568,6 @@ namespace WelbeVel.Ads.Impl
                     {
                         OnRewardedVideoAdHide.Invoke(mssg);
                     }
-
-                    this._rewardedVideoAd.OnRewardedVideoAdHide -= onRewardedVideoAdHide;
                 };
 
             Action<string> onRewardedVideoAdResultComplete = null;
@@ -592,8 +577,6 @@ namespace WelbeVel.Ads.Impl
                     {
                         OnRewardedVideoAdResultComplete.Invoke(mssg);
                     }
-                    
-                    this._rewardedVideoAd.OnRewardedVideoAdResultComplete -= onRewardedVideoAdResultComplete;
                 };
 
             Action<string> onRewardedVideoAdShow = null;
@@ -603,8 +586,6 @@ namespace WelbeVel.Ads.Impl
                     {
                         OnRewardedVideoAdShow.Invoke(mssg);
                     }
-                    
-                    this._rewardedVideoAd.OnRewardedVideoAdShow -= onRewardedVideoAdShow;
                 };
 
             Action<string> onRewardedVideoAdShowFailed = null;
@@ -614,8 +595,6 @@ namespace WelbeVel.Ads.Impl
                     {
                         OnRewardedVideoAdShowFailed.Invoke(mssg);
                     }                    
-
-                    this._rewardedVideoAd.OnRewardedVideoAdShowFailed -= onRewardedVideoAdShowFailed;
                 };
 
             // register to rewardedVideo

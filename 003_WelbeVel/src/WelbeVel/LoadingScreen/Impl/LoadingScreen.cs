@@ -210,11 +210,11 @@ namespace WelbeVel.LoadingScreen.Impl
         {
             _analyticsHandler.LogScreen(name);
             var async = _sceneLoader.LoadSceneAsync(name, LoadMode.Single);
-            // Progress mirrors the loader's reported value each frame until the load finishes,
-            // then is set to 100.
+            // Progress shows the loader's reported share as a percentage each frame until the load
+            // finishes, then is set to 100.
             while (!async.isDone)
             {
-                _currentProgress = async.progress;
+                _currentProgress = async.progress * 100;
                 yield return async.isDone;
             }
 
