@@ -30,8 +30,6 @@ public class GalaxyShooter : MonoBehaviour {
 		screenWidth = Screen.width;
 		screenHeight = Screen.height;
 
-		Vector3 bnds = myCam.ScreenToWorldPoint (new Vector3(0, 0,0));
-
 		leftBound = 0;
 		rightBound = screenWidth;
 		topBound = screenHeight;

@@ -348,11 +348,6 @@ public class TopPanelUI : MonoBehaviour
 
 	}
 
-	void destroyParent() 
-	{
-		Destroy (parentObj.gameObject);
-	}
-
 
 	public void UnlockDressupReardWithCoin(GameObject obj)
 	{
