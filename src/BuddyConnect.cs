@@ -174,7 +174,7 @@ public class BuddyConnect : MonoBehaviour {
 		return sell;
 	}
 	private GameObject createCharacter(int id, Vector3 Pos, int posID){
-		GameObject charObj = Instantiate (PlayCharsPrefab[id]) as GameObject;
+		GameObject charObj = Instantiate (PlayCharsPrefab[id]);
 		charObj.transform.SetParent (CharParent.transform);
 		charObj.transform.localScale = new Vector3 (0.6f,0.6f,0.6f);
 		charObj.transform.position = Pos;
@@ -266,7 +266,7 @@ public class BuddyConnect : MonoBehaviour {
 				prevCharObj.GetComponent<CircleCollider2D> ().enabled = false;
 				curCharObj = null;
 				prevCharObj = null;
-				GameObject Newline = Instantiate (LineTrail) as GameObject;
+				GameObject Newline = Instantiate (LineTrail);
 				Newline.transform.SetParent (LineTrail.transform.parent);
 				Newline.transform.localScale = Vector3.one;
 				Newline.transform.position = LineTrail.transform.position;

@@ -61,7 +61,7 @@ public class CommonManager : MonoBehaviour {
 
     public static GameObject CreateGameObject(GameObject obj, Sprite spr, Vector3 pos, Transform parentObj, int itemID = 0, float ratio= 100, int groupID = 0)
     {
-        GameObject tempObj = (GameObject)Instantiate(obj, pos, Quaternion.identity);
+        GameObject tempObj = Instantiate(obj, pos, Quaternion.identity);
         tempObj.transform.SetParent(parentObj);
         tempObj.transform.localScale = obj.GetScale();
         ObjManager mng = tempObj.GetComponent<ObjManager>();
@@ -75,7 +75,7 @@ public class CommonManager : MonoBehaviour {
 
     public static GameObject CreateGameObject(GameObject obj, Sprite spr, Vector3 pos, Transform parentObj, float ratio = 100)
     {
-        GameObject tempObj = (GameObject)Instantiate(obj, pos, Quaternion.identity);
+        GameObject tempObj = Instantiate(obj, pos, Quaternion.identity);
         tempObj.transform.SetParent(parentObj);
         tempObj.transform.localScale = obj.GetScale();
 
@@ -85,7 +85,7 @@ public class CommonManager : MonoBehaviour {
 
     public static GameObject CreateGameObject(GameObject obj, Vector3 pos, Transform parentObj, float ratio = 100)
     {
-        GameObject tempObj = (GameObject)Instantiate(obj, pos, Quaternion.identity);
+        GameObject tempObj = Instantiate(obj, pos, Quaternion.identity);
         tempObj.transform.SetParent(parentObj);
         tempObj.transform.localScale = obj.GetScale();
 

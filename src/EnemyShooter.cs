@@ -10,7 +10,7 @@ public class EnemyShooter : MonoBehaviour {
 		
 	void ShootPlayer()
 	{ 
-		GameObject lsr=(GameObject)Instantiate(laser);
+		GameObject lsr=Instantiate(laser);
 		lsr.transform.SetParent (Galaxy.transform);
 		lsr.transform.position = laser.transform.position;
 		lsr.transform.localScale = new Vector3(0.6f,0.6f,0.6f);

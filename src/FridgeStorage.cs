@@ -128,7 +128,7 @@ public class FridgeStorage : MonoBehaviour
 
     void AddObjectInTable(int Id, int Count)
     {
-        var pr = Instantiate(PrefabObj) as GameObject;
+        var pr = Instantiate(PrefabObj);
         pr.transform.position = Vector3.zero;
         pr.transform.SetParent(TableParent.transform);
         // BeginDragFood reads the item index back from this "id-count" name: "3-7" gives 3.

@@ -53,7 +53,7 @@ public class GalaxyShooter : MonoBehaviour {
 	{
 		for (int i = 0; i < 100; i++) {
 		
-			GameObject sr =(GameObject)Instantiate (star);
+			GameObject sr = Instantiate (star);
 			Vector3 checkpos = Vector3.zero;
 			checkpos.x = Random.Range (leftBound, rightBound);
 			checkpos.y = Random.Range (bottomBound, topBound);
@@ -77,7 +77,7 @@ public class GalaxyShooter : MonoBehaviour {
 
 	void spawnAstroids()
 	{
-		GameObject ast =(GameObject)Instantiate (astroidsPrefab[Random.Range(0,astroidsPrefab.Length)]);
+		GameObject ast = Instantiate (astroidsPrefab[Random.Range(0,astroidsPrefab.Length)]);
 		ast.transform.SetParent (galaxy.transform);
 		ast.transform.position = new Vector3 (rightBound+5.0f, Random.Range(bottomBound,topBound), 0);
 		float scale = Random.Range (0.5f, 1.0f);
@@ -91,7 +91,7 @@ public class GalaxyShooter : MonoBehaviour {
 
 	void spawnEnemy()
 	{
-		GameObject enem =(GameObject)Instantiate (Enemy);
+		GameObject enem = Instantiate (Enemy);
 		enem.transform.SetParent (galaxy.transform);
 		enem.transform.position = new Vector3 (rightBound+ 2.0f, Random.Range(bottomBound+1.0f,topBound-1.0f), 0);
 		float scale = Random.Range (0.6f, 0.8f);

@@ -82,7 +82,7 @@ public class JetCat : MonoBehaviour {
     }
     public void SpawnForestBG()
     {
-        GameObject newBG = Instantiate(BGprefab) as GameObject;
+        GameObject newBG = Instantiate(BGprefab);
         newBG.transform.SetParent(BGparent.transform);
         newBG.transform.localScale = Vector3.one;
         newBG.name = LastBG.name;
@@ -102,7 +102,7 @@ public class JetCat : MonoBehaviour {
     }
     public void SpawnForestFloor()
     {
-        GameObject newBG = Instantiate(floorPrefab) as GameObject;
+        GameObject newBG = Instantiate(floorPrefab);
         newBG.transform.SetParent(floorParent.transform);
         newBG.transform.localScale = Vector3.one;
         newBG.name = lastfloorBG.name;
@@ -122,7 +122,7 @@ public class JetCat : MonoBehaviour {
     {
         int randTree = Random.Range(0, Trees.Length);
 
-        GameObject newObject = Instantiate(Trees[randTree]) as GameObject;
+        GameObject newObject = Instantiate(Trees[randTree]);
         newObject.transform.SetParent(ObejectParent.transform);
         newObject.transform.localScale = Vector3.one;
 
@@ -141,7 +141,7 @@ public class JetCat : MonoBehaviour {
     {
         int randTree = Random.Range(0, Branches.Length);
 
-        GameObject newObject = Instantiate(Branches[randTree]) as GameObject;
+        GameObject newObject = Instantiate(Branches[randTree]);
         newObject.transform.SetParent(ObejectParent.transform);
         newObject.transform.localScale = Vector3.one;
 
@@ -162,7 +162,7 @@ public class JetCat : MonoBehaviour {
     {
         int randTree = Random.Range(0, Stars.Length);
 
-        GameObject newObject = Instantiate(Stars[randTree]) as GameObject;
+        GameObject newObject = Instantiate(Stars[randTree]);
         newObject.transform.SetParent(Starparent.transform);
         newObject.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
         Vector3 tmpPos = LastStar.transform.position;

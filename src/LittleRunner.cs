@@ -94,7 +94,7 @@ public class LittleRunner : MonoBehaviour {
 		myCam.transform.position = catPos;
 	}
 	public void SpawnBG(){
-		GameObject BGChild = Instantiate (BGprefab) as GameObject;
+		GameObject BGChild = Instantiate (BGprefab);
 		BGChild.transform.SetParent (BGparent.transform);
 		BGChild.transform.localScale = Vector3.one;
 
@@ -115,7 +115,7 @@ public class LittleRunner : MonoBehaviour {
 	}
 
 	private void GenerateBlocks(int n){
-		GameObject block = Instantiate (BlocksPrefab[n]) as GameObject;
+		GameObject block = Instantiate (BlocksPrefab[n]);
 		block.transform.SetParent (BlocksParent.transform);
 		block.transform.localScale = Vector3.one;
 		block.name = LastBlock.name;
@@ -178,7 +178,7 @@ public class LittleRunner : MonoBehaviour {
 	}
 	public void createStars(){
 		int rand = Random.Range (0,Stars.Length);
-		GameObject star = Instantiate(Stars[rand]) as GameObject;
+		GameObject star = Instantiate(Stars[rand]);
 		star.transform.SetParent (Starparent.transform);
 		star.transform.localScale = new Vector3 (0.3f,0.3f,0.3f);
 		Vector3 starPos = LastStar.transform.position;

@@ -102,7 +102,7 @@ public class RockJump : MonoBehaviour {
 
 	public void GenerateRocks()
 	{
-		GameObject rk =(GameObject)Instantiate (rockPrefab);
+		GameObject rk = Instantiate (rockPrefab);
 		rk.transform.SetParent (rockParent.transform);
 		rk.transform.localScale = Vector3.one;
 		rk.name = lstRock.name;
@@ -130,7 +130,7 @@ public class RockJump : MonoBehaviour {
 
 	public void SpawnBG()
 	{
-		GameObject bg =(GameObject)Instantiate (BGprefab);
+		GameObject bg = Instantiate (BGprefab);
 		bg.transform.SetParent (BGparent.transform);
 		bg.transform.localScale = Vector3.one;
 		bg.name = LastBG.name;

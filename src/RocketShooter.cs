@@ -15,7 +15,7 @@ public class RocketShooter : MonoBehaviour {
 
 	void ShootEnemy()
 	{ 
-		GameObject lsr=(GameObject)Instantiate(laser);
+		GameObject lsr=Instantiate(laser);
 		lsr.transform.SetParent (Galaxy.transform);
 		lsr.transform.position = laser.transform.position;
 		lsr.transform.localScale = new Vector3(0.6f,0.6f,0.6f);

@@ -324,7 +324,7 @@ public class TopPanelUI : MonoBehaviour
 
 		for(int i=0; i< UnityEngine.Random.Range(6, 15); i++)		
 		{
-			GameObject _objStar = Instantiate(coinPrefab) as GameObject;
+			GameObject _objStar = Instantiate(coinPrefab);
 			_objStar.transform.SetParent (parentObj.transform);
 			print ("Obj PoS: " + obj.name);
 			Vector3 _closePos = obj.GetPosition ();

@@ -84,7 +84,7 @@ public class TreeRunner : MonoBehaviour
 
     public void SpwanSkyBG()
     {
-        GameObject a = Instantiate(BGprefab) as GameObject;
+        GameObject a = Instantiate(BGprefab);
         a.transform.SetParent(BGparent.transform);
         a.transform.localScale = Vector3.one;
         // The clone briefly takes the previous strip's name so the check below can tell whether
@@ -109,7 +109,7 @@ public class TreeRunner : MonoBehaviour
 
     public void SpwanTreeFloor()
     {
-        GameObject a = Instantiate(TreePrefab) as GameObject;
+        GameObject a = Instantiate(TreePrefab);
         a.transform.SetParent(TreeParent.transform);
         a.transform.localScale = Vector3.one;
         a.name = LastTree.name;
@@ -138,7 +138,7 @@ public class TreeRunner : MonoBehaviour
     public void BlockObjects()
     {
         int n = Random.Range(0, Obstacles.Length);
-        GameObject a = Instantiate(Obstacles[n]) as GameObject;
+        GameObject a = Instantiate(Obstacles[n]);
         a.transform.SetParent(BlockstParent.transform);
         a.transform.localScale = Vector3.one;
         Vector3 p = RightPos.transform.position;
@@ -159,7 +159,7 @@ public class TreeRunner : MonoBehaviour
     public void DummyTree()
     {
         int n = Random.Range(0, TreeObstacles.Length);
-        GameObject a = Instantiate(TreeObstacles[n]) as GameObject;
+        GameObject a = Instantiate(TreeObstacles[n]);
         a.transform.SetParent(BlockstParent.transform);
         a.transform.localScale = Vector3.one;
         Vector3 p = lastdummyTree.transform.position;
@@ -175,7 +175,7 @@ public class TreeRunner : MonoBehaviour
     public void createStars()
     {
         int n = Random.Range(0, coins.Length);
-        GameObject a = Instantiate(coins[n]) as GameObject;
+        GameObject a = Instantiate(coins[n]);
         a.transform.SetParent(CoinParent.transform);
         a.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
 

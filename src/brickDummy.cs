@@ -81,7 +81,7 @@ public class brickDummy : MonoBehaviour
   {
 
     r = Random.Range(0, Ballons.Length);
-    GameObject a = Instantiate(Ballons[r]) as GameObject;
+    GameObject a = Instantiate(Ballons[r]);
     a.transform.SetParent(BaloonParent.transform);
     a.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
     Vector3 p = Ballons[r].transform.position;

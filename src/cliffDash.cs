@@ -88,7 +88,7 @@ public class cliffDash : MonoBehaviour
     public void SpawnCars()
     {
         int d = Random.Range(0, Cars.Length);
-        GameObject a = Instantiate(Cars[d]) as GameObject;
+        GameObject a = Instantiate(Cars[d]);
 
         a.transform.SetParent(Carparent.transform);
         a.transform.localScale = Vector3.one;

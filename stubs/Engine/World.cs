@@ -149,7 +149,7 @@ namespace UnityEngine
         {
             var go = new GameObject(src.name) { tag = src.tag };
             go.activeSelfFlag = src.activeSelfFlag;
-            if (src.transform is RectTransform srt) ((RectTransform)go.transform.BecomeRect()).sizeDelta = srt.sizeDelta;
+            if (src.transform is RectTransform srt) go.transform.BecomeRect().sizeDelta = srt.sizeDelta;
             var t = go.transform;
             t.localPos = src.transform.localPos; t.localRot = src.transform.localRot; t.localScl = src.transform.localScl;
             map[src] = go; map[src.transform] = t;
