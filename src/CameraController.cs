@@ -13,8 +13,7 @@ public class CameraController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        var RemoteGyroData = WirelessInputController.DeviceData.GyroData;
-        transform.rotation = Quaternion.Euler(RemoteGyroData);
+        transform.rotation = Quaternion.Euler(WirelessInputController.DeviceData.GyroData);
 
     }
 }

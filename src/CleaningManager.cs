@@ -140,12 +140,9 @@ public class CleaningManager : MonoBehaviour
         mins = x.Minute;
         secs = x.Second;
 
-        int i = (secs * 6);
-        secondStick.SetRotation(0, 0, -i);
-        int j = (mins * 6);
-        MinuteStick.SetRotation(0, 0, -j);
-        int k = (hours * 30);
-        HourStick.SetRotation(0, 0, -k);
+        secondStick.SetRotation(0, 0, -(secs * 6));
+        MinuteStick.SetRotation(0, 0, -(mins * 6));
+        HourStick.SetRotation(0, 0, -(hours * 30));
     }
 
     void InitGame()
@@ -432,7 +429,6 @@ public class CleaningManager : MonoBehaviour
                             CleanParticle[curID].Emit(1);
                             sprayWater[i].setAlpha(sprayWater[i].getAlpha() + 0.2f);
                             scaleVal = sprayWater.getAlpha() / sprayWater.Length;
-                            scaleVal = scaleVal;
                             bar.transform.localScale = new Vector3(scaleVal, 1, 1);
                         }
                         ProgressEndCheck();

@@ -69,8 +69,7 @@ public class GalaxyShooter : MonoBehaviour {
 	void setupLevel()
 	{
 		starBG.SetActive (true);
-		Vector3 pos = new Vector3 (leftBound+ 2.2f, 0, 0);
-		playerShip.transform.position = pos;
+		playerShip.transform.position = new Vector3 (leftBound+ 2.2f, 0, 0);
 		Invoke ("spawnAstroids", 2.0f);
 		Invoke ("spawnEnemy", 4.0f);
 	}

@@ -333,8 +333,7 @@ public class TopPanelUI : MonoBehaviour
 			_closePos.y += UnityEngine.Random.Range (-0.5f, 0.5f);
 
 			_objStar.SetPosition (_closePos);
-			var _scale = UnityEngine.Random.Range (0.6f, 0.8f);
-			_objStar.SetScale(_scale);
+			_objStar.SetScale(UnityEngine.Random.Range (0.6f, 0.8f));
 			_objStar.SetActive (true);
 			_objStar.name = "Coins";
 

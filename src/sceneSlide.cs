@@ -78,8 +78,7 @@ public class sceneSlide : MonoBehaviour
         {
             for (int x = 0; x < txture.width; ++x)
             {
-                Color c = Color.clear;
-                txture.SetPixel(x, y, c);
+                txture.SetPixel(x, y, Color.clear);
             }
         }
         txture.Apply();
