@@ -309,9 +309,9 @@ public class CatBehaviour : MonoBehaviour
     }
 
     //**Logic Called to flip the cat 
-    void flipCat(Vector3 curTouchPos)
+    void flipCat(Vector3 targetPos)
     {
-        if (this.transform.position.x < curTouchPos.x) {
+        if (this.transform.position.x < targetPos.x) {
             this.transform.localScale = new Vector3(1, 1, 1);
         }
         else{

@@ -139,14 +139,14 @@ public class JetCat : MonoBehaviour {
     }
     public void createObjects2()
     {
-        int randTree = Random.Range(0, Branches.Length);
+        int randBranch = Random.Range(0, Branches.Length);
 
-        GameObject newObject = Instantiate(Branches[randTree]);
+        GameObject newObject = Instantiate(Branches[randBranch]);
         newObject.transform.SetParent(ObejectParent.transform);
         newObject.transform.localScale = Vector3.one;
 
         Vector3 tmpPos = RightPos.transform.position;
-        tmpPos.y = Branches[randTree].transform.position.y;
+        tmpPos.y = Branches[randBranch].transform.position.y;
 
 
         newObject.transform.position = tmpPos;
@@ -160,13 +160,13 @@ public class JetCat : MonoBehaviour {
 
     public void createStars()
     {
-        int randTree = Random.Range(0, Stars.Length);
+        int randStar = Random.Range(0, Stars.Length);
 
-        GameObject newObject = Instantiate(Stars[randTree]);
+        GameObject newObject = Instantiate(Stars[randStar]);
         newObject.transform.SetParent(Starparent.transform);
         newObject.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
         Vector3 tmpPos = LastStar.transform.position;
-        tmpPos.y = Stars[randTree].transform.position.y;
+        tmpPos.y = Stars[randStar].transform.position.y;
 
 
 

@@ -21,7 +21,7 @@ public class LittleRunner : MonoBehaviour {
 	public bool isStarted,isDead;
 	bool isGap,isNextFill;
 	public Text countDownTxt;
-	int curCountDown,countDownMax = 3;
+	int countDownEnd,countDown = 3;
 
 	Vector3 catStartPos;
 
@@ -32,7 +32,7 @@ public class LittleRunner : MonoBehaviour {
 	}
 
 	private void StartGame(){
-		countDownMax = 3;
+		countDown = 3;
 		isStarted = false;
 		isDead = false;
 		Cat.transform.position = catStartPos;
@@ -166,9 +166,9 @@ public class LittleRunner : MonoBehaviour {
 		GenerateBlocks (rand);
 	}
 	private void StartCountDown(){
-		if(countDownMax > curCountDown){
-			countDownTxt.text = countDownMax.ToString ();
-			countDownMax--;
+		if(countDown > countDownEnd){
+			countDownTxt.text = countDown.ToString ();
+			countDown--;
 		}else{
 			CancelInvoke ();
 			isStarted = true;

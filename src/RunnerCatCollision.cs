@@ -31,8 +31,8 @@ public class RunnerCatCollision : MonoBehaviour {
 		}
 	}
 	private void OnTriggerEnter2D(Collider2D obj){
-		string tagName = obj.gameObject.name;
-		if(tagName == "petrol"){
+		string objName = obj.gameObject.name;
+		if(objName == "petrol"){
 			if(PetrolPart != null){
 				PetrolPart.transform.position = obj.gameObject.transform.position;
 				PetrolPart.Play ();
@@ -41,7 +41,7 @@ public class RunnerCatCollision : MonoBehaviour {
 			obj.gameObject.SetActive (false);
 			car.petrol = 1;
 		}
-		if(tagName == "star"){
+		if(objName == "star"){
 			if(StarPart != null){
 				StarPart.transform.position = obj.gameObject.transform.position;
 				StarPart.Play ();
@@ -54,7 +54,7 @@ public class RunnerCatCollision : MonoBehaviour {
 			car.petrol = 0;
 			GameOver.Instance.ShowStarOnly (TopPanelUI.Instance.curStar);
 		}
-		if(tagName == "rotatingStar"){
+		if(objName == "rotatingStar"){
 			StarPart.Play ();
 			StarPart.gameObject.transform.position = obj.transform.position;
 			TopPanelUI.Instance.addStar (1);
